@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using EPiServer.Core;
+
+namespace Lanvodex.Translation.Core.Business.Adapters;
+
+public interface IContentVersionRepository
+{
+    IEnumerable<IContentVersion> List(ContentReference contentReference);
+    IEnumerable<IContentVersion> List(ContentReference contentReference, string locale);
+}

@@ -1,0 +1,6 @@
+namespace Lanvodex.Translation.Core.Business.Services;
+
+public enum BlockSortBy
+{
+    Name
+}

@@ -1,0 +1,6 @@
+namespace Lanvodex.Translation.Core.Business.Services.Catalog;
+
+public enum CatalogSortBy
+{
+    Name
+}

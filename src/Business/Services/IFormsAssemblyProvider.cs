@@ -1,0 +1,8 @@
+using System;
+
+namespace Lanvodex.Translation.Core.Business.Services;
+
+public interface IFormsAssemblyProvider
+{
+    Type GetPropertyGenericListType();
+}

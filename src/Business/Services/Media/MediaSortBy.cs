@@ -1,0 +1,6 @@
+namespace Lanvodex.Translation.Core.Business.Services.Media;
+
+public enum MediaSortBy
+{
+    Name
+}

@@ -1,0 +1,7 @@
+namespace Lanvodex.Translation.Core.Business.Services;
+
+public enum OrderDirection
+{
+    ASC,
+    DESC
+}

@@ -1,0 +1,6 @@
+namespace Lanvodex.Translation.Core.Business.Services.Page;
+
+public enum PageSortBy
+{
+    Name
+}

@@ -1,0 +1,19 @@
+using EPiServer.DataAbstraction;
+using EPiServer.ServiceLocation;
+using System;
+
+namespace Lanvodex.Translation.Core.Business.Services.Project.Search
+{
+	[ServiceConfiguration(typeof(IProjectItemLocaleFilterProvider))]
+	public class ProjectItemLocaleFilterProvider : IProjectItemLocaleFilterProvider
+	{
+		public Func<ProjectItem, bool> Filter(string filterTerm) {
+			return item => {
+				if (string.IsNullOrWhiteSpace(filterTerm))
+					return true;
+
+				return string.Equals(item.Language.Name, filterTerm, StringComparison.InvariantCultureIgnoreCase);
+			};
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace Lanvodex.Translation.Core.Configuration;
+
+/// <summary>
+/// BaseRoute repeats the default in LanvodexApiOptions; keep the two in step.
+/// </summary>
+public class LanvodexApiOptionsDefaults
+{
+    public const string BaseRoute = "/api/lanvodex.translation";
+    public const string Scope = "lanvodex_api";
+    /// <summary>
+    /// Default scope claim type
+    /// </summary>
+    public const string ScopeClaimType = "scope";
+}
