@@ -1,5 +1,30 @@
-// Stand-in for EPiServer Commerce's catalog content types (assembly "EPiServer.Business.Commerce").
+// Stand-in for EPiServer Commerce's catalog content types (assembly "EPiServer.Business.Commerce"): catalog content base, nodes and entries.
+using EPiServer.Core;
+using EPiServer.Data.Entity;
+
 namespace EPiServer.Commerce.Catalog.ContentTypes
 {
-    public abstract class CatalogContentBase { }
+    /// <summary>Catalog content with a language-neutral Code and a language-specific DisplayName, both held as properties.</summary>
+    public abstract class CatalogContentBase : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable, IReadOnly<CatalogContentBase>
+    {
+        protected CatalogContentBase()
+        {
+            Property.Add(new PropertyString { Name = "Code" });
+            Property.Add(new PropertyString { Name = "DisplayName", IsLanguageSpecific = true });
+        }
+
+        public CatalogContentBase CreateWritableClone() => (CatalogContentBase)CloneData();
+    }
+
+    public class NodeContent : CatalogContentBase
+    {
+        public string Code { get => this[nameof(Code)] as string; set => this[nameof(Code)] = value; }
+        public string DisplayName { get => this[nameof(DisplayName)] as string; set => this[nameof(DisplayName)] = value; }
+    }
+
+    public class EntryContentBase : CatalogContentBase
+    {
+        public string Code { get => this[nameof(Code)] as string; set => this[nameof(Code)] = value; }
+        public string DisplayName { get => this[nameof(DisplayName)] as string; set => this[nameof(DisplayName)] = value; }
+    }
 }

@@ -2,7 +2,6 @@ using EPiServer;
 using EPiServer.DataAbstraction;
 using EPiServer.ServiceLocation;
 using Lanvodex.Translation.Core.Business.Adapters.impl;
-using IContentVersionRepository = Lanvodex.Translation.Core.Business.Adapters.IContentVersionRepository;
 
 namespace Lanvodex.Translation.Core.Business.Adapters
 {
@@ -25,7 +24,7 @@ namespace Lanvodex.Translation.Core.Business.Adapters
             return new ContentVersionAdapter(contentVersion);
         }
 
-        public IContentVersionRepository ContentVersionRepository(EPiServer.Core.IContentVersionRepository contentVersionRepository)
+        public IContentVersionRepositoryAdapter ContentVersionRepository(EPiServer.Core.IContentVersionRepository contentVersionRepository)
         {
             // The factory passes itself in so the repository adapter can wrap the versions it
             // returns.

@@ -13,7 +13,7 @@ namespace Lanvodex.Translation.Core.Business.Adapters;
 public interface IAdapterFactory
 {
     IContentVersion ContentVersion(ContentVersion contentVersion);
-    IContentVersionRepository ContentVersionRepository(EPiServer.Core.IContentVersionRepository contentVersionRepository);
+    IContentVersionRepositoryAdapter ContentVersionRepository(EPiServer.Core.IContentVersionRepository contentVersionRepository);
     IObjectAdapter ObjectAdapter(object content);
     ISiteDefinitionResolverAdapter SiteDefinitionResolver(ISiteDefinitionResolver siteDefinitionResolver);
     /// <summary>

@@ -224,7 +224,7 @@ public abstract class BaseContentService<T, TModel> : IContentService<TModel>
     /// <param name="locale">The requested locale. If passed property localization will be chosen based on this locale otherwise locale will be taken from logged in user facility.</param>
     /// <param name="xhtmlEditorRender">Set to true if url needs to be re-mapped.</param>
     /// <returns>A <see cref="ContentModel"/> type <see cref="TModel"/> object describing the content.</returns>
-    public TModel GetDetails(ContentReference contentReference, string locale, bool showAll, bool xhtmlEditorRender = false)
+    public TModel GetDetails(ContentReference contentReference, string locale = null, bool showAll = false, bool xhtmlEditorRender = false)
     {
         logger.Information($"Requesting details for link=\"{contentReference}\" showAll=\"{showAll}\"");
 

@@ -132,7 +132,7 @@ namespace Lanvodex.Translation.Core.Business.Services
         {
             if (!ContentReference.TryParse(contentLink, out ContentReference contentReference))
             {
-                throw new ContentNotFoundException($"Couldn't find content for contentLink='{contentLink}'");
+                throw new Exceptions.ContentNotFoundException($"Couldn't find content for contentLink='{contentLink}'");
             }
 
             var writableContent = CreateWritableContent(contentRepository.Get<IContent>(contentReference));
@@ -146,7 +146,7 @@ namespace Lanvodex.Translation.Core.Business.Services
 
             if (!ContentReference.TryParse(contentLink, out var contentReference))
             {
-                throw new ContentNotFoundException($"Couldn't find content for contentLink='{contentLink}'");
+                throw new Exceptions.ContentNotFoundException($"Couldn't find content for contentLink='{contentLink}'");
             }
 
             var content = contentRepository.Get<IContent>(contentReference);

@@ -37,7 +37,7 @@ namespace Lanvodex.Translation.Core.Business.Services
                 return models;
             }
 
-            return sortBy.OrderBy == OrderDirection.Descending ? models.OrderByDescending(GetCompareSelectors()[selector]) : models.OrderBy(GetCompareSelectors()[selector]);
+            return sortBy.OrderBy == OrderDirection.DESC ? models.OrderByDescending(GetCompareSelectors()[selector]) : models.OrderBy(GetCompareSelectors()[selector]);
         }
     }
 }

@@ -20,7 +20,7 @@ public interface IContentService<T> where T : ContentModel
     /// </summary>
     T GetDetails(string contentLink, string locale, bool showAll, bool xhtmlEditorRender = false);
     T Get(string contentLink, string locale);
-    T GetDetails(ContentReference contentReference, string locale, bool showAll, bool xhtmlEditorRender = false);
+    T GetDetails(ContentReference contentReference, string locale = null, bool showAll = false, bool xhtmlEditorRender = false);
     T GetReferences(string contentLink, string locale, bool xhtmlEditorRender = false);
     IEnumerable<VersionModel> GetVersions(string contentLink, string locale, bool showAll);
     T GetLastVersion(string contentLink, string locale, bool showAll, bool xhtmlEditorRender = false);

@@ -12,7 +12,7 @@ internal class ContentVersionRepositoryAdapter(
     EPiServer.Core.IContentVersionRepository contentVersionRepository,
     IAdapterFactory adapterFactory
 )
-    : IContentVersionRepository
+    : IContentVersionRepositoryAdapter
 {
     public IEnumerable<IContentVersion> List(ContentReference contentReference)
     {

@@ -8,6 +8,7 @@ using EPiServer.ServiceLocation;
 using EPiServer.Web;
 using Lanvodex.Translation.Core.Business.Adapters;
 using Lanvodex.Translation.Core.Business.Services.Model.PropertyCollection;
+using Lanvodex.Translation.Core.Business.Services.Model;
 using Lanvodex.Translation.Core.Business.Services.Model.Version;
 using Lanvodex.Translation.Core.Models;
 using Lanvodex.Translation.Core.Models.Parameters;

@@ -43,16 +43,16 @@ namespace Lanvodex.Translation.Core.Business.Services.Model
 		public ContentModelType GetContentModelType(Type type)
 		{
 			// Dictionary order decides ties, so a type matching several base types gets the first
-			// hit; no hit yields the default key, Unknown.
+			// hit; no hit yields the default key, Undefined.
 			var modelType = this.contentTypes.Value.FirstOrDefault(x => x.Value.IsAssignableFrom(type)).Key;
 			// Content types outside the known bases still qualify as Custom if they are content,
 			// localizable and versionable.
-			if (modelType == ContentModelType.Unknown && typeof(IContent).IsAssignableFrom(type) && typeof(ILocalizable).IsAssignableFrom(type) && typeof(IVersionable).IsAssignableFrom(type))
+			if (modelType == ContentModelType.Undefined && typeof(IContent).IsAssignableFrom(type) && typeof(ILocalizable).IsAssignableFrom(type) && typeof(IVersionable).IsAssignableFrom(type))
 			{
 				modelType = ContentModelType.Custom;
 			}
 
-			if (modelType == ContentModelType.Unknown)
+			if (modelType == ContentModelType.Undefined)
 			{
 				logger.Error("Couldn't find content model type for type=\"" + type?.FullName + "\"");
 			}
@@ -62,7 +62,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Model
 
 		public Func<Type, bool> GetContentTypeFilter(ContentModelType contentModelType)
 		{
-			if (contentModelType == ContentModelType.Unknown)
+			if (contentModelType == ContentModelType.Undefined)
 			{
 				return _ => false;
 			}
@@ -70,7 +70,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Model
 			return modelType =>
 			{
 				// Custom matches only types that fit none of the known bases, mirroring the
-				// classification above; Unknown never matches.
+				// classification above; Undefined never matches.
 				return (contentModelType != ContentModelType.Custom &&
 						this.contentTypes.Value.TryGetValue(contentModelType, out var type) &&
 						type.IsAssignableFrom(modelType))

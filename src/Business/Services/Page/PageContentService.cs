@@ -11,7 +11,6 @@ using Lanvodex.Translation.Core.Business.Services.Model.Version;
 using Lanvodex.Translation.Core.Models;
 using System;
 using static Lanvodex.Translation.Core.Models.ContentModelType;
-using static Lanvodex.Translation.Core.Models.FolderType;
 
 namespace Lanvodex.Translation.Core.Business.Services.Page
 {

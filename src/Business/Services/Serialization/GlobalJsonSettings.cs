@@ -22,12 +22,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
 
         public override void WriteJson(JsonWriter writer, object? value, JsonSerializer serializer)
         {
-            throw new NotSupportedException();
+            throw new System.NotSupportedException();
         }
 
         public override object? ReadJson(JsonReader reader, Type objectType, object? existingValue, JsonSerializer serializer)
         {
-            throw new NotSupportedException();
+            throw new System.NotSupportedException();
         }
 
         public override bool CanConvert(Type objectType)

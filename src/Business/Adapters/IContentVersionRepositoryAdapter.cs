@@ -3,7 +3,7 @@ using EPiServer.Core;
 
 namespace Lanvodex.Translation.Core.Business.Adapters;
 
-public interface IContentVersionRepository
+public interface IContentVersionRepositoryAdapter
 {
     IEnumerable<IContentVersion> List(ContentReference contentReference);
     IEnumerable<IContentVersion> List(ContentReference contentReference, string locale);

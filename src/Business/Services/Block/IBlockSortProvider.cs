@@ -1,0 +1,7 @@
+using Lanvodex.Translation.Core.Models;
+
+namespace Lanvodex.Translation.Core.Business.Services.Block;
+
+public interface IBlockSortProvider : ISortProvider<TreeContentModel>
+{
+}

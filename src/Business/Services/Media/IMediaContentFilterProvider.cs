@@ -1,0 +1,7 @@
+using Lanvodex.Translation.Core.Models;
+
+namespace Lanvodex.Translation.Core.Business.Services.Media;
+
+public interface IMediaContentFilterProvider : IContentFilterProvider<TreeContentModel>
+{
+}

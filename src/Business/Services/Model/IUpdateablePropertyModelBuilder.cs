@@ -1,0 +1,5 @@
+namespace Lanvodex.Translation.Core.Business.Services.Model;
+
+public interface IUpdateablePropertyModelBuilder : IPropertyModelBuilder, IPropertyModelApplier
+{
+}

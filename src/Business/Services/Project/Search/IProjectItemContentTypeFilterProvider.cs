@@ -1,0 +1,7 @@
+using Lanvodex.Translation.Core.Models;
+
+namespace Lanvodex.Translation.Core.Business.Services.Project.Search;
+
+public interface IProjectItemContentTypeFilterProvider : IFilterProvider<ProjectItemModel, ContentModelType?>
+{
+}

@@ -1,0 +1,7 @@
+using Lanvodex.Translation.Core.Models;
+
+namespace Lanvodex.Translation.Core.Business.Services.Search.Content;
+
+public interface ICatalogContentSearchService : ISearchContentService<CatalogModel>
+{
+}

@@ -1,0 +1,6 @@
+namespace Lanvodex.Translation.Core.Models;
+
+public class MediaModel : TreeContentModel
+{
+    public override ContentModelType ContentModelType => ContentModelType.Media;
+}

@@ -1,0 +1,6 @@
+namespace Lanvodex.Translation.Core.Models;
+
+public class NewProjectItemModel
+{
+    public string AssetId { get; set; }
+}

@@ -1,0 +1,90 @@
+// Stand-in for the EPiServer.Core property types (string, long string, boolean, number, float, date, JSON, content/page reference).
+using System.Globalization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace EPiServer.Core
+{
+    public class PropertyString : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.String;
+        public override Type PropertyValueType => typeof(string);
+        protected override object ConvertValue(object v) => v.ToString();
+    }
+
+    public class PropertyLongString : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.LongString;
+        public override Type PropertyValueType => typeof(string);
+        protected override object ConvertValue(object v) => v.ToString();
+    }
+
+    public class PropertyBoolean : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.Boolean;
+        public override Type PropertyValueType => typeof(bool);
+        public bool? Boolean { get => (bool?)Value; set => Value = value; }
+        protected override object ConvertValue(object v) => Convert.ToBoolean(v, CultureInfo.InvariantCulture);
+    }
+
+    public class PropertyNumber : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.Number;
+        public override Type PropertyValueType => typeof(int);
+        public int? Number { get => (int?)Value; set => Value = value; }
+        protected override object ConvertValue(object v) => Convert.ToInt32(v, CultureInfo.InvariantCulture);
+    }
+
+    public class PropertyFloatNumber : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.FloatNumber;
+        public override Type PropertyValueType => typeof(double);
+        public double? FloatNumber { get => (double?)Value; set => Value = value; }
+        protected override object ConvertValue(object v) => Convert.ToDouble(v, CultureInfo.InvariantCulture);
+    }
+
+    public class PropertyDate : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.Date;
+        public override Type PropertyValueType => typeof(DateTime);
+        public DateTime? Date { get => (DateTime?)Value; set => Value = value; }
+        protected override object ConvertValue(object v) => v switch
+        {
+            DateTime d => d,
+            DateTimeOffset o => o.DateTime,
+            _ => DateTime.Parse(v.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
+        };
+        public override string ToString() => Date?.ToString("o", CultureInfo.InvariantCulture) ?? string.Empty;
+    }
+
+    /// <summary>Holds any JSON-shaped value (a JToken, or text kept as given).</summary>
+    public class PropertyJson : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.Json;
+        public override Type PropertyValueType => typeof(object);
+        protected internal override object CopyValue(object v) => v is JToken t ? t.DeepClone() : v;
+        public override string ToString() => Value is string s ? s : Value == null ? string.Empty : JsonConvert.SerializeObject(Value);
+    }
+
+    public class PropertyContentReference : PropertyData
+    {
+        public override PropertyDataType Type => PropertyDataType.ContentReference;
+        public override Type PropertyValueType => typeof(ContentReference);
+        public ContentReference ContentLink { get => (ContentReference)Value; set => Value = value; }
+        protected override object ConvertValue(object v) => ToReference(v);
+
+        internal static ContentReference ToReference(object v) => v switch
+        {
+            ContentReference r => r,
+            int or long => new ContentReference(Convert.ToInt32(v, CultureInfo.InvariantCulture)),
+            JObject o => ToReference((object)o["contentLink"] ?? o["id"]),
+            JValue j => ToReference(j.Value),
+            _ => string.IsNullOrWhiteSpace(v?.ToString()) ? null : ContentReference.Parse(v.ToString())
+        };
+    }
+
+    public class PropertyPageReference : PropertyContentReference
+    {
+        public override PropertyDataType Type => PropertyDataType.PageReference;
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for EPiServer.DataAbstraction soft links: SoftLink, ReferenceType and IContentSoftLinkRepository.
+using System.Globalization;
+using EPiServer.Core;
+
+namespace EPiServer.DataAbstraction
+{
+    public enum ReferenceType { PageLinkReference, ImageReference, ExternalReference }
+
+    public class SoftLink
+    {
+        public ReferenceType SoftLinkType { get; set; }
+        public ContentReference OwnerContentLink { get; set; }
+        public CultureInfo OwnerLanguage { get; set; }
+        public ContentReference ReferencedContentLink { get; set; }
+    }
+
+    public interface IContentSoftLinkRepository
+    {
+        /// <summary>The links owned by the content, or with <paramref name="reversed"/> the links that point at it.</summary>
+        IList<SoftLink> Load(ContentReference contentLink, bool reversed);
+    }
+}
