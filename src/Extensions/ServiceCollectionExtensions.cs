@@ -20,7 +20,9 @@ public static class ServiceCollectionExtensions
     /// </summary>
     public static IServiceCollection AddLanvodexTranslation(this IServiceCollection services)
     {
-        services.AddMvcCore().AddApplicationPart(typeof(SmtBaseController).Assembly);
+        // The controllers' query parameters are optional even where their type is a non-nullable string.
+        services.AddMvcCore(mvc => mvc.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true)
+            .AddApplicationPart(typeof(SmtBaseController).Assembly);
         services.TryAddEnumerable(ServiceDescriptor.Transient<IApplicationModelProvider, LanvodexApiApplicationModelProvider>());
         services.AddOptions<ApiConventionOptions>()
             .Configure<IOptions<LanvodexApiOptions>>((conventions, api) => conventions.BaseRoute = api.Value.BaseRoute.Value);

@@ -16,7 +16,8 @@ namespace EPiServer.Logging
     public static class LogManager
     {
         /// <summary>Set when the CMS stand-in starts; until then messages go to the console.</summary>
-        public static MsLogging.ILoggerFactory LoggerFactory { get; set; }
+        public static MsLogging.ILoggerFactory LoggerFactory { get => loggerFactory; set => loggerFactory = value; }
+        private static MsLogging.ILoggerFactory loggerFactory;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ILogger GetLogger() => new Logger(new StackFrame(1).GetMethod()?.DeclaringType?.FullName ?? "EPiServer");
@@ -25,14 +26,37 @@ namespace EPiServer.Logging
 
         private sealed class Logger(string name) : ILogger
         {
-            public bool IsEnabled(Level level) => LoggerFactory?.CreateLogger(name).IsEnabled((MsLogging.LogLevel)level) ?? level >= Level.Information;
+            public bool IsEnabled(Level level) => Target(out _)?.IsEnabled((MsLogging.LogLevel)level) ?? level >= Level.Information;
 
             public void Log(Level level, string message, Exception exception)
             {
-                if (LoggerFactory != null)
-                    MsLogging.LoggerExtensions.Log(LoggerFactory.CreateLogger(name), (MsLogging.LogLevel)level, exception, "{Message}", message);
-                else if (IsEnabled(level))
+                var target = Target(out var factory);
+                try
+                {
+                    if (target != null)
+                    {
+                        MsLogging.LoggerExtensions.Log(target, (MsLogging.LogLevel)level, exception, "{Message}", message);
+                        return;
+                    }
+                }
+                catch (ObjectDisposedException)
+                {
+                    Interlocked.CompareExchange(ref loggerFactory, null, factory);
+                }
+                if (level >= Level.Information)
                     Console.WriteLine($"{level}: {name}: {message}{(exception == null ? "" : Environment.NewLine + exception)}");
+            }
+
+            /// <summary>The host's logger, or null before a host has started or after its factory was disposed (a stopped host).</summary>
+            private MsLogging.ILogger Target(out MsLogging.ILoggerFactory factory)
+            {
+                factory = loggerFactory;
+                try { return factory?.CreateLogger(name); }
+                catch (ObjectDisposedException)
+                {
+                    Interlocked.CompareExchange(ref loggerFactory, null, factory);
+                    return null;
+                }
             }
         }
     }

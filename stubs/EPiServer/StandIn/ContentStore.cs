@@ -94,6 +94,7 @@ namespace EPiServer.StandIn
         internal (Item, Version) Resolve(ContentReference link, LanguageLoaderOption option)
         {
             var item = Find(link) ?? throw new ContentNotFoundException(link);
+            PublishDue(item);
             if (link.WorkID > 0)
                 return (item, item.Versions.FirstOrDefault(v => v.WorkId == link.WorkID) ?? throw new ContentNotFoundException(link));
             var language = option == null || option.Master || option.Language == null ? item.Master : option.Language;
@@ -120,6 +121,7 @@ namespace EPiServer.StandIn
             lock (Sync)
                 foreach (var item in Items.Values.Where(i => parent != null && i.ParentId == parent.ID).OrderBy(i => i.SortIndex).ThenBy(i => i.Id))
                 {
+                    PublishDue(item);
                     var language = option?.Language != null && !option.Master ? option.Language : item.Master;
                     var version = Primary(item, BranchLanguage(item, language))
                         ?? (option?.Language == null || option.FallbackToMaster ? Primary(item, BranchLanguage(item, item.Master)) : null);
@@ -248,6 +250,16 @@ namespace EPiServer.StandIn
                 if (!action.HasFlag(SaveAction.SkipSetCommonDraft))
                     SetCommonDraft(item, version);
                 return new ContentReference(item.Id, version.WorkId);
+            }
+        }
+
+        /// <summary>Publishes the scheduled versions whose publish time has come, as the CMS's scheduled publishing does.</summary>
+        private static void PublishDue(Item item)
+        {
+            foreach (var version in item.Versions.Where(v => v.Status == VersionStatus.DelayedPublish && v.StartPublish <= DateTime.Now).ToList())
+            {
+                version.Status = VersionStatus.Published;
+                Published(item, version);
             }
         }
 
