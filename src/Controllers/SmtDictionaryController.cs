@@ -206,7 +206,7 @@ namespace Lanvodex.Translation.Core.Controllers
                 // in JSON, not a structured object. customType must not be null, or the FullName
                 // access throws.
                 var customType = catalogAssemblyProvider.GetCatalogBaseType();
-                return JsonResult($"Name = {customType.FullName}");
+                return JsonResult((object)$"Name = {customType.FullName}");
             });
         }
 
@@ -222,7 +222,7 @@ namespace Lanvodex.Translation.Core.Controllers
                 // The link is formatted with its ToString output, so the format follows that
                 // type's own string form.
                 var link = catalogAssemblyProvider.GetCatalogRootLink();
-                return JsonResult($"link = {link}");
+                return JsonResult((object)$"link = {link}");
             });
         }
 
@@ -239,7 +239,7 @@ namespace Lanvodex.Translation.Core.Controllers
             {
                 // A null type from the provider would throw when FullName is read.
                 var genericListType = formAssemblyProvider.GetPropertyGenericListType();
-                return JsonResult($"Name = {genericListType.FullName}");
+                return JsonResult((object)$"Name = {genericListType.FullName}");
             });
         }
 

@@ -249,7 +249,7 @@ public abstract class BaseContentService<T, TModel> : IContentService<TModel>
             // showAll returns every property; otherwise only localizable ones for this content.
             var propertyCollectionSerializer = showAll ? this.propertyCollectionModelBuilderFactory.GetAllProperties(xhtmlEditorRender) : this.propertyCollectionModelBuilderFactory.LocalizablePropertiesModelBuilder(contentLink, xhtmlEditorRender);
 
-            var model = this.GetModelBuilder().Build(content, propertyCollectionSerializer);
+            var model = this.GetModelBuilder().Build(content, propertyCollectionSerializer, locale);
 
             return (TModel)model;
         }

@@ -108,7 +108,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Block
             }
             catch (ContentNotFoundException ex)
             {
-                throw new ContentNotFoundException($"Couldn't find content id=\"{contentLink}\"", ex);
+                throw new Exceptions.ContentNotFoundException($"Couldn't find content id=\"{contentLink}\"", ex);
             }
         }
     }

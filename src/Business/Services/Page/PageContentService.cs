@@ -105,7 +105,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Page
 			{
 				// Rethrown with the requested id so the log shows which content was missing; the
 				// original is kept as inner exception.
-				throw new ContentNotFoundException("Couldn't find content id=\"" + contentLink + "\"", e);
+				throw new Exceptions.ContentNotFoundException("Couldn't find content id=\"" + contentLink + "\"", e);
 			}
 		}
 	}

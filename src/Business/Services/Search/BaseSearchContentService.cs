@@ -82,7 +82,7 @@ public abstract class BaseSearchContentService<T> : ISearchContentService<T> whe
         {
             { "filterOnDeleted", true },
             { "filterOnCulture", false },
-            { "searchRoots", root.ID },
+            { "searchRoots", root?.ID },
             { "providerId", searchProvider.ProviderKey },
             { "searchQuery", term }
         };

@@ -40,6 +40,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.PropertyCollection.L
                 new ReferenceModelBuilder(contentLoader, contentModelTypeService, adapterFactory),
                 new ReferenceListModelBuilder(contentLoader, contentModelTypeService, adapterFactory),
                 new ContentAreaModelBuilder(contentLoader, contentModelTypeService, adapterFactory),
+                new LinkItemCollectionModelBuilder(),
                 new BooleanModelBuilder(),
                 new NumberModelBuilder(),
                 new FloatNumberModelBuilder(),
