@@ -58,7 +58,7 @@ public class PageTests(ExampleHost host) : IClassFixture<ExampleHost>
         var created = Data(await client.SendJson(HttpMethod.Post, "pages/12/versions/new?targetLocale=sv", model));
         Assert.Equal(("sv", "CheckedOut"), ((string?)created["locale"], (string?)created["status"]));
         var sv = Data(await client.GetJson("pages/12?locale=sv"));
-        Assert.Equal(("Nyheter", "Nyheter"), ((string?)sv["name"], Value(sv, "heading")));
+        Assert.Equal(("Nyheter", "Nyheter", "CheckedOut"), ((string?)sv["name"], Value(sv, "heading"), (string?)sv["status"]));
         var versions = Data(await client.GetJson("pages/12/versions"))["items"]!;
         Assert.Equal("en sv", string.Join(" ", versions.Select(v => (string?)v["locale"])));
 
