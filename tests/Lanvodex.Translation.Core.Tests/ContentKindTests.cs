@@ -85,11 +85,11 @@ public class ContentKindTests(ExampleHost host) : IClassFixture<ExampleHost>
     [Fact]
     public async Task BlockPreviewRendersItsOwningPage()
     {
-        const string live = "http://127.0.0.1:5093";
         using var server = new ExampleHost();
-        server.UseKestrel(5093);
+        server.UseKestrel(0);
         server.StartServer();
         var client = server.Client();
+        var live = client.BaseAddress!.ToString().TrimEnd('/');
         var info = Data(await client.GetJson($"blocks/20/preview/info?mode=Page&basePreviewUrl={live}"));
         Assert.Equal($"{live}/preview/en/11", (string?)info["previewUrl"]);
         var html = await client.GetStringAsync($"{ExampleHost.Api}blocks/20/preview?mode=Page&basePreviewUrl={live}");

@@ -43,6 +43,7 @@ public class PageTests(ExampleHost host) : IClassFixture<ExampleHost>
     {
         var refs = Data(await host.Client().GetJson("pages/11/refs?locale=sv"));
         Assert.Equal(("sv", "12"), ((string?)refs["locale"], Value(refs, "relatedPage")));
+        Assert.Equal("20", (string?)refs["properties"]!["mainContentArea"]!["properties"]!["item1"]!["value"]);
         Assert.Null(refs["properties"]!["heading"]);
     }
 

@@ -40,11 +40,4 @@ public class PropertyCollectionTests(ExampleHost host) : IClassFixture<ExampleHo
         Assert.True(JToken.DeepEquals(properties, Properties(await client.GetJson("pages/11?locale=sv"))));
         Assert.Equal("About us", (string?)Properties(await client.GetJson("pages/11?locale=en"))["heading"]!["value"]);
     }
-
-    [Fact]
-    public async Task ContentAreaBlockAppearsInRefs()
-    {
-        var refs = Properties(await host.Client().GetJson("pages/11/refs?locale=en"));
-        Assert.Equal("20", (string?)refs["mainContentArea"]!["properties"]!["item1"]!["value"]);
-    }
 }
