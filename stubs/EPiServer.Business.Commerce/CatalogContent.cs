@@ -18,13 +18,13 @@ namespace EPiServer.Commerce.Catalog.ContentTypes
 
     public class NodeContent : CatalogContentBase
     {
-        public string Code { get => this[nameof(Code)] as string; set => this[nameof(Code)] = value; }
-        public string DisplayName { get => this[nameof(DisplayName)] as string; set => this[nameof(DisplayName)] = value; }
+        public string Code => this[nameof(Code)] as string;
+        public string DisplayName => this[nameof(DisplayName)] as string;
     }
 
     public class EntryContentBase : CatalogContentBase
     {
-        public string Code { get => this[nameof(Code)] as string; set => this[nameof(Code)] = value; }
-        public string DisplayName { get => this[nameof(DisplayName)] as string; set => this[nameof(DisplayName)] = value; }
+        public string Code => this[nameof(Code)] as string;
+        public string DisplayName => this[nameof(DisplayName)] as string;
     }
 }

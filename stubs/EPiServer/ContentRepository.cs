@@ -11,7 +11,6 @@ namespace EPiServer
         T Get<T>(ContentReference contentLink) where T : IContentData;
         T Get<T>(ContentReference contentLink, CultureInfo language) where T : IContentData;
         T Get<T>(ContentReference contentLink, LoaderOptions settings) where T : IContentData;
-        IEnumerable<T> GetChildren<T>(ContentReference contentLink) where T : IContentData;
         IEnumerable<T> GetChildren<T>(ContentReference contentLink, LoaderOptions settings) where T : IContentData;
         IEnumerable<T> GetChildren<T>(ContentReference contentLink, LoaderOptions settings, int startIndex, int maxRows) where T : IContentData;
     }

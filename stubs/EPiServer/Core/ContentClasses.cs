@@ -3,7 +3,7 @@ using EPiServer.Data.Entity;
 
 namespace EPiServer.Core
 {
-    public class PageData : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable, IReadOnly<PageData>
+    public class PageData : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable
     {
         public PageData()
         {
@@ -13,7 +13,6 @@ namespace EPiServer.Core
 
         public string PageTypeName { get; set; }
         public string URLSegment { get => this["PageURLSegment"] as string; set => this["PageURLSegment"] = value; }
-        public string ExternalURL { get => this["PageExternalURL"] as string; set => this["PageExternalURL"] = value; }
 
         public PageData CreateWritableClone() => (PageData)CloneData();
     }
@@ -23,13 +22,11 @@ namespace EPiServer.Core
         public BlockData CreateWritableClone() => (BlockData)CloneData();
     }
 
-    public class MediaData : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable, IReadOnly<MediaData>
+    public class MediaData : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable
     {
         private string routeSegment;
 
         public string RouteSegment { get => routeSegment; set => Set(ref routeSegment, value); }
-
-        public MediaData CreateWritableClone() => (MediaData)CloneData();
     }
 
     public class ContentFolder : ContentData, IContent, IReadOnly<ContentFolder>
@@ -37,9 +34,5 @@ namespace EPiServer.Core
         public ContentFolder CreateWritableClone() => (ContentFolder)CloneData();
     }
 
-    public class ContentAssetFolder : ContentFolder
-    {
-        /// <summary>The ContentGuid of the content that owns this asset folder.</summary>
-        public Guid ContentOwnerID { get; set; }
-    }
+    public class ContentAssetFolder : ContentFolder { }
 }

@@ -10,32 +10,29 @@ namespace EPiServer.Core
         private string name;
         private ContentReference contentLink = ContentReference.EmptyReference, parentLink = ContentReference.EmptyReference;
         private int contentTypeId;
-        private Guid contentGuid;
-        private CultureInfo language, masterLanguage;
+        private CultureInfo language;
         private IEnumerable<CultureInfo> existingLanguages = Array.Empty<CultureInfo>();
         private VersionStatus status;
         private DateTime? startPublish, stopPublish;
         private bool isPendingPublish;
         private DateTime saved;
+        private bool readOnly;
 
         public PropertyDataCollection Property => property;
-        public bool IsReadOnly { get; private set; }
 
         /// <summary>Reads or writes the value of a property by name (null when there is no such property).</summary>
         public object this[string name]
         {
             get => property.Get(name)?.Value;
-            set => (property.Get(name) ?? throw new ArgumentException($"Property \"{name}\" does not exist", nameof(name))).Value = value;
+            set => property.Get(name).Value = value;
         }
 
         public string Name { get => name; set => Set(ref name, value); }
         public ContentReference ContentLink { get => contentLink; set => Set(ref contentLink, value); }
         public ContentReference ParentLink { get => parentLink; set => Set(ref parentLink, value); }
         public int ContentTypeID { get => contentTypeId; set => Set(ref contentTypeId, value); }
-        public Guid ContentGuid { get => contentGuid; set => Set(ref contentGuid, value); }
         public CultureInfo Language { get => language; set => Set(ref language, value); }
         public IEnumerable<CultureInfo> ExistingLanguages { get => existingLanguages; set => Set(ref existingLanguages, value); }
-        public CultureInfo MasterLanguage { get => masterLanguage; set => Set(ref masterLanguage, value); }
         public VersionStatus Status { get => status; set => Set(ref status, value); }
         public DateTime? StartPublish { get => startPublish; set => Set(ref startPublish, value); }
         public DateTime? StopPublish { get => stopPublish; set => Set(ref stopPublish, value); }
@@ -45,9 +42,9 @@ namespace EPiServer.Core
         /// <summary>The stored version this instance was loaded from (0 for a new, unsaved branch).</summary>
         internal int LoadedWorkId { get; set; }
 
-        public void MakeReadOnly()
+        internal void MakeReadOnly()
         {
-            IsReadOnly = true;
+            readOnly = true;
             property.MakeReadOnly();
         }
 
@@ -57,14 +54,14 @@ namespace EPiServer.Core
         protected ContentData CloneData()
         {
             var clone = (ContentData)MemberwiseClone();
-            clone.IsReadOnly = false;
+            clone.readOnly = false;
             clone.property = property.CreateWritableClone();
             return clone;
         }
 
         protected void Set<T>(ref T field, T value)
         {
-            if (IsReadOnly)
+            if (readOnly)
                 throw new NotSupportedException($"Content \"{name}\" ({contentLink}) is read-only; call CreateWritableClone first");
             field = value;
         }

@@ -8,29 +8,24 @@ namespace EPiServer.Core
     public interface IContent : IContentData
     {
         string Name { get; set; }
-        ContentReference ContentLink { get; set; }
-        ContentReference ParentLink { get; set; }
-        int ContentTypeID { get; set; }
-        Guid ContentGuid { get; set; }
+        ContentReference ContentLink { get; }
+        ContentReference ParentLink { get; }
+        int ContentTypeID { get; }
     }
 
     public interface ILocale { CultureInfo Language { get; } }
 
-    public interface ILocalizable : ILocale
-    {
-        IEnumerable<CultureInfo> ExistingLanguages { get; set; }
-        CultureInfo MasterLanguage { get; set; }
-    }
+    public interface ILocalizable : ILocale { IEnumerable<CultureInfo> ExistingLanguages { get; } }
 
     public interface IVersionable
     {
-        VersionStatus Status { get; set; }
-        DateTime? StartPublish { get; set; }
-        DateTime? StopPublish { get; set; }
-        bool IsPendingPublish { get; set; }
+        VersionStatus Status { get; }
+        DateTime? StartPublish { get; }
+        DateTime? StopPublish { get; }
+        bool IsPendingPublish { get; }
     }
 
-    public interface IChangeTrackable { DateTime Saved { get; set; } }
+    public interface IChangeTrackable { DateTime Saved { get; } }
 
     public enum VersionStatus { NotCreated, Rejected, CheckedOut, CheckedIn, Published, PreviouslyPublished, DelayedPublish, AwaitingApproval }
 }

@@ -3,31 +3,25 @@ using System.Globalization;
 
 namespace EPiServer.Core
 {
-    public abstract class LoaderOption { }
-
     public class LoaderOptions
     {
-        private readonly List<LoaderOption> options = new();
+        public LanguageLoaderOption Language { get; private set; }
 
-        public LoaderOptions Add<T>(T option) where T : LoaderOption
+        public LoaderOptions Add(LanguageLoaderOption option)
         {
-            options.RemoveAll(o => o is T);
-            options.Add(option);
+            Language = option;
             return this;
         }
-
-        public T Get<T>() where T : LoaderOption => options.OfType<T>().FirstOrDefault();
     }
 
-    /// <summary>Which language branch to load: a specific one (no fallback), the master, or one with fallback to the master.</summary>
-    public class LanguageLoaderOption : LoaderOption
+    /// <summary>Which language branch to load: a specific one (no fallback), the master (no language), or one with fallback to the master.</summary>
+    public class LanguageLoaderOption
     {
         public CultureInfo Language { get; private init; }
-        public bool Master { get; private init; }
         public bool FallbackToMaster { get; private init; }
 
         public static LanguageLoaderOption Specific(CultureInfo language) => new() { Language = language };
-        public static LanguageLoaderOption MasterLanguage() => new() { Master = true };
+        public static LanguageLoaderOption MasterLanguage() => new();
         public static LanguageLoaderOption FallbackWithMaster(CultureInfo language) => new() { Language = language, FallbackToMaster = true };
     }
 
@@ -49,21 +43,12 @@ namespace EPiServer.Core
 
     public class ContentNotFoundException : Exception
     {
-        public ContentNotFoundException() { }
-        public ContentNotFoundException(string message) : base(message) { }
-        public ContentNotFoundException(string message, Exception inner) : base(message, inner) { }
-        public ContentNotFoundException(ContentReference contentLink) : this(contentLink, null) { }
-        public ContentNotFoundException(ContentReference contentLink, CultureInfo language)
+        public ContentNotFoundException(ContentReference contentLink, CultureInfo language = null)
             : base($"Content with id {contentLink}{(language == null ? "" : $" in language \"{language.Name}\"")} was not found") => ContentLink = contentLink;
 
-        public ContentReference ContentLink { get; set; }
+        public ContentReference ContentLink { get; }
     }
 
-    public class TypeMismatchException : Exception
-    {
-        public TypeMismatchException() { }
-        public TypeMismatchException(string message) : base(message) { }
-        public TypeMismatchException(ContentReference contentLink, Type expected, Type actual)
-            : base($"Content with id {contentLink} is of type {actual.FullName}, which is not a {expected.FullName}") { }
-    }
+    public class TypeMismatchException(ContentReference contentLink, Type expected, Type actual)
+        : Exception($"Content with id {contentLink} is of type {actual.FullName}, which is not a {expected.FullName}");
 }

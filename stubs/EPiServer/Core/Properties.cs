@@ -1,6 +1,5 @@
 // Stand-in for the EPiServer.Core property types (string, long string, boolean, number, float, date, JSON, content/page reference).
 using System.Globalization;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace EPiServer.Core
@@ -23,7 +22,7 @@ namespace EPiServer.Core
     {
         public override PropertyDataType Type => PropertyDataType.Boolean;
         public override Type PropertyValueType => typeof(bool);
-        public bool? Boolean { get => (bool?)Value; set => Value = value; }
+        public bool? Boolean => (bool?)Value;
         protected override object ConvertValue(object v) => Convert.ToBoolean(v, CultureInfo.InvariantCulture);
     }
 
@@ -31,7 +30,7 @@ namespace EPiServer.Core
     {
         public override PropertyDataType Type => PropertyDataType.Number;
         public override Type PropertyValueType => typeof(int);
-        public int? Number { get => (int?)Value; set => Value = value; }
+        public int? Number => (int?)Value;
         protected override object ConvertValue(object v) => Convert.ToInt32(v, CultureInfo.InvariantCulture);
     }
 
@@ -39,7 +38,7 @@ namespace EPiServer.Core
     {
         public override PropertyDataType Type => PropertyDataType.FloatNumber;
         public override Type PropertyValueType => typeof(double);
-        public double? FloatNumber { get => (double?)Value; set => Value = value; }
+        public double? FloatNumber => (double?)Value;
         protected override object ConvertValue(object v) => Convert.ToDouble(v, CultureInfo.InvariantCulture);
     }
 
@@ -47,14 +46,13 @@ namespace EPiServer.Core
     {
         public override PropertyDataType Type => PropertyDataType.Date;
         public override Type PropertyValueType => typeof(DateTime);
-        public DateTime? Date { get => (DateTime?)Value; set => Value = value; }
+        public DateTime? Date => (DateTime?)Value;
         protected override object ConvertValue(object v) => v switch
         {
             DateTime d => d,
             DateTimeOffset o => o.DateTime,
             _ => DateTime.Parse(v.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
         };
-        public override string ToString() => Date?.ToString("o", CultureInfo.InvariantCulture) ?? string.Empty;
     }
 
     /// <summary>Holds any JSON-shaped value (a JToken, or text kept as given).</summary>
@@ -63,23 +61,21 @@ namespace EPiServer.Core
         public override PropertyDataType Type => PropertyDataType.Json;
         public override Type PropertyValueType => typeof(object);
         protected internal override object CopyValue(object v) => v is JToken t ? t.DeepClone() : v;
-        public override string ToString() => Value is string s ? s : Value == null ? string.Empty : JsonConvert.SerializeObject(Value);
     }
 
     public class PropertyContentReference : PropertyData
     {
         public override PropertyDataType Type => PropertyDataType.ContentReference;
         public override Type PropertyValueType => typeof(ContentReference);
-        public ContentReference ContentLink { get => (ContentReference)Value; set => Value = value; }
         protected override object ConvertValue(object v) => ToReference(v);
 
+        /// <summary>A reference from a reference, an id or "12_345" text, or a JSON object {contentLink}.</summary>
         internal static ContentReference ToReference(object v) => v switch
         {
             ContentReference r => r,
-            int or long => new ContentReference(Convert.ToInt32(v, CultureInfo.InvariantCulture)),
-            JObject o => ToReference((object)o["contentLink"] ?? o["id"]),
+            JObject o => ToReference(o["contentLink"]),
             JValue j => ToReference(j.Value),
-            _ => string.IsNullOrWhiteSpace(v?.ToString()) ? null : ContentReference.Parse(v.ToString())
+            _ => ContentReference.Parse(Convert.ToString(v, CultureInfo.InvariantCulture))
         };
     }
 

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 
 namespace EPiServer.Core
 {
-    public enum PropertyDataType { Boolean, Number, FloatNumber, PageType, PageReference, Date, String, LongString, Category, LinkCollection, ContentReference, Block, Form, Json }
+    public enum PropertyDataType { Boolean, Number, FloatNumber, PageReference, Date, String, LongString, ContentReference, Block, Form, Json }
 
     public abstract class PropertyData
     {
@@ -18,8 +18,6 @@ namespace EPiServer.Core
         /// <summary>From the property definition, not from the owning instance.</summary>
         public bool IsReadOnly { get; set; }
         public bool IsLanguageSpecific { get; set; }
-        public bool IsRequired { get; set; }
-        public bool IsNull => value == null;
 
         /// <summary>The value; a written value is converted to <see cref="PropertyValueType"/> (JSON tokens and text are accepted).</summary>
         public virtual object Value
@@ -31,7 +29,7 @@ namespace EPiServer.Core
                     throw new NotSupportedException($"Property \"{Name}\" belongs to read-only content; call CreateWritableClone first");
                 if (value is JValue token)
                     value = token.Value;
-                this.value = value == null || (value is JToken { Type: JTokenType.Null }) ? null : ConvertValue(value);
+                this.value = value == null ? null : ConvertValue(value);
             }
         }
 
@@ -42,7 +40,7 @@ namespace EPiServer.Core
         /// <summary>A copy of a value of this property's type that shares no mutable state with it.</summary>
         protected internal virtual object CopyValue(object v) => v;
 
-        public virtual string ToWebString() => ToString();
+        public string ToWebString() => ToString();
 
         public override string ToString() => Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty;
 
@@ -61,17 +59,9 @@ namespace EPiServer.Core
     {
         private readonly List<PropertyData> items = new();
 
-        public PropertyData this[string name] => Get(name);
-        public int Count => items.Count;
-
         public PropertyData Get(string name) => items.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
 
-        public void Add(PropertyData property)
-        {
-            if (Get(property.Name) != null)
-                throw new ArgumentException($"Property \"{property.Name}\" already exists");
-            items.Add(property);
-        }
+        public void Add(PropertyData property) => items.Add(property);
 
         public PropertyDataCollection CreateWritableClone()
         {

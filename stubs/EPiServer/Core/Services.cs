@@ -8,7 +8,6 @@ namespace EPiServer.Core
     {
         IEnumerable<ContentVersion> List(ContentReference contentLink);
         IEnumerable<ContentVersion> List(ContentReference contentLink, string languageBranch);
-        ContentVersion Load(ContentReference contentLink);
         ContentVersion LoadCommonDraft(ContentReference contentLink, string languageBranch);
         void SetCommonDraft(ContentReference contentLink);
     }
@@ -31,7 +30,5 @@ namespace EPiServer.Core
 
         /// <summary>The registered content roots: the root page, wastebasket, asset roots and custom roots.</summary>
         public virtual IEnumerable<ContentReference> List() => store.ContentRoots();
-
-        public virtual ContentReference Get(string name) => store.GetRoot(name);
     }
 }

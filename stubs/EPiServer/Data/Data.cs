@@ -1,30 +1,20 @@
 // Stand-in for EPiServer.Data, EPiServer.Data.Entity (IReadOnly), EPiServer.DataAccess (SaveAction), EPiServer.DataAnnotations and EPiServer.Framework.DataAnnotations.
 namespace EPiServer.Data
 {
-    /// <summary>A data store identity: a guid with an optional numeric id.</summary>
-    public class Identity
-    {
-        public Identity(Guid externalId) => ExternalId = externalId;
-        public Guid ExternalId { get; }
-        public override string ToString() => ExternalId.ToString();
-    }
+    /// <summary>Placeholder: src imports this namespace but uses no type from it.</summary>
+    public class Identity { }
 }
 
 namespace EPiServer.Data.Entity
 {
-    public interface IReadOnly
-    {
-        bool IsReadOnly { get; }
-        void MakeReadOnly();
-        object CreateWritableClone();
-    }
+    public interface IReadOnly { object CreateWritableClone(); }
 
     public interface IReadOnly<out T> : IReadOnly { new T CreateWritableClone(); }
 }
 
 namespace EPiServer.DataAccess
 {
-    /// <summary>The low byte is the action (mutually exclusive values); the higher bits are modifiers.</summary>
+    /// <summary>The low byte is the action (mutually exclusive values); the higher bits are modifiers. Reject and CheckOut are names clients may send.</summary>
     [Flags]
     public enum SaveAction
     {
@@ -35,8 +25,8 @@ namespace EPiServer.DataAccess
 
 namespace EPiServer.DataAccess.Internal
 {
-    /// <summary>Marks the save that created a version (kept so the namespace exists for importers).</summary>
-    public enum SaveOrigin { Editor, Import }
+    /// <summary>Placeholder: src imports this namespace but uses no type from it.</summary>
+    public enum SaveOrigin { }
 }
 
 namespace EPiServer.DataAnnotations
@@ -51,11 +41,6 @@ namespace EPiServer.DataAnnotations
 
 namespace EPiServer.Framework.DataAnnotations
 {
-    /// <summary>Marks a model class as a content type by its GUID.</summary>
-    [AttributeUsage(AttributeTargets.Class)]
-    public class ContentTypeGuidAttribute : Attribute
-    {
-        public ContentTypeGuidAttribute(string guid) => Guid = Guid.Parse(guid);
-        public Guid Guid { get; }
-    }
+    /// <summary>Placeholder: src imports this namespace but uses no type from it.</summary>
+    public class ContentTypeGuidAttribute : Attribute { }
 }

@@ -9,7 +9,6 @@ namespace EPiServer.DataAbstraction
         public Guid GUID { get; set; }
         public string Name { get; set; }
         public string DisplayName { get; set; }
-        public string Description { get; set; }
         public string GroupName { get; set; }
         public Type ModelType { get; set; }
         public IList<PropertyDefinition> PropertyDefinitions { get; } = new List<PropertyDefinition>();
@@ -22,15 +21,12 @@ namespace EPiServer.DataAbstraction
 
     public class PropertyDefinition
     {
-        public int ID { get; set; }
-        public int ContentTypeID { get; set; }
         public string Name { get; set; }
         public string EditCaption { get; set; }
         public string HelpText { get; set; }
         public bool Required { get; set; }
         public bool LanguageSpecific { get; set; }
         public bool IsReadOnly { get; set; }
-        public int FieldOrder { get; set; }
         public PropertyDefinitionType Type { get; set; }
 
         public PropertyDefinition CreateWritableClone() => (PropertyDefinition)MemberwiseClone();
@@ -38,7 +34,6 @@ namespace EPiServer.DataAbstraction
 
     public class PropertyDefinitionType
     {
-        public int ID { get; set; }
         public string Name { get; set; }
         public PropertyDataType DataType { get; set; }
         /// <summary>The PropertyData class that content items carry for this definition.</summary>
@@ -55,6 +50,5 @@ namespace EPiServer.DataAbstraction
         IEnumerable<ContentType> List();
         ContentType Load(int id);
         ContentType Load(Guid guid);
-        ContentType Load(string name);
     }
 }

@@ -3,29 +3,18 @@ using System.Globalization;
 
 namespace EPiServer.DataAbstraction
 {
-    public class LanguageBranch
+    public class LanguageBranch(CultureInfo culture, string name, bool enabled)
     {
-        public LanguageBranch(CultureInfo culture, string name, bool enabled, int sortIndex)
-        {
-            Culture = culture;
-            Name = name ?? culture.NativeName;
-            Enabled = enabled;
-            SortIndex = sortIndex;
-        }
-
         public string LanguageID => Culture.Name;
-        public string Name { get; }
-        public CultureInfo Culture { get; }
-        public bool Enabled { get; }
-        public int SortIndex { get; }
+        public string Name { get; } = name ?? culture.NativeName;
+        public CultureInfo Culture { get; } = culture;
+        public bool Enabled { get; } = enabled;
     }
 
     public interface ILanguageBranchRepository
     {
-        IList<LanguageBranch> ListAll();
         IList<LanguageBranch> ListEnabled();
         LanguageBranch Load(string languageId);
-        LanguageBranch Load(CultureInfo culture);
         LanguageBranch LoadFirstEnabledBranch();
     }
 }

@@ -13,8 +13,6 @@ namespace EPiServer.DataAbstraction
         public string Name { get; set; }
         public ProjectStatus Status { get; set; }
         public DateTime Created { get; set; }
-
-        public Project CreateWritableClone() => (Project)MemberwiseClone();
     }
 
     public class ProjectItem
@@ -31,10 +29,10 @@ namespace EPiServer.DataAbstraction
         }
 
         public int ID { get; internal set; }
-        public int ProjectID { get; set; }
+        public int ProjectID { get; }
         public ContentReference ContentLink { get; set; }
-        public CultureInfo Language { get; set; }
-        public string Category { get; set; }
+        public CultureInfo Language { get; }
+        public string Category { get; }
 
         public ProjectItem CreateWritableClone() => (ProjectItem)MemberwiseClone();
     }
@@ -48,13 +46,13 @@ namespace EPiServer.DataAbstraction
         public virtual Project Get(int id)
         {
             lock (store.Sync)
-                return store.Projects.FirstOrDefault(p => p.ID == id)?.CreateWritableClone();
+                return store.Projects.FirstOrDefault(p => p.ID == id);
         }
 
         public virtual IEnumerable<Project> List()
         {
             lock (store.Sync)
-                return store.Projects.Select(p => p.CreateWritableClone()).ToList();
+                return store.Projects.ToList();
         }
 
         public virtual IEnumerable<ProjectItem> ListItems(int projectId) => Items(i => i.ProjectID == projectId);

@@ -1,17 +1,14 @@
 // Stand-in for EPiServer.DataAbstraction soft links: SoftLink, ReferenceType and IContentSoftLinkRepository.
-using System.Globalization;
 using EPiServer.Core;
 
 namespace EPiServer.DataAbstraction
 {
-    public enum ReferenceType { PageLinkReference, ImageReference, ExternalReference }
+    public enum ReferenceType { PageLinkReference, ImageReference }
 
     public class SoftLink
     {
         public ReferenceType SoftLinkType { get; set; }
         public ContentReference OwnerContentLink { get; set; }
-        public CultureInfo OwnerLanguage { get; set; }
-        public ContentReference ReferencedContentLink { get; set; }
     }
 
     public interface IContentSoftLinkRepository

@@ -3,28 +3,15 @@ using EPiServer.Core;
 
 namespace EPiServer.DataAbstraction
 {
-    public class ContentVersion
+    public class ContentVersion(ContentReference contentLink, VersionStatus status, DateTime saved, string languageBranch,
+        bool isMasterLanguageBranch, bool isCommonDraft, int masterVersionId)
     {
-        public ContentVersion(ContentReference contentLink, string name, VersionStatus status, DateTime saved, string languageBranch,
-            bool isMasterLanguageBranch, bool isCommonDraft, int masterVersionId)
-        {
-            ContentLink = contentLink;
-            Name = name;
-            Status = status;
-            Saved = saved;
-            LanguageBranch = languageBranch;
-            IsMasterLanguageBranch = isMasterLanguageBranch;
-            IsCommonDraft = isCommonDraft;
-            MasterVersionID = masterVersionId;
-        }
-
-        public ContentReference ContentLink { get; }
-        public string Name { get; }
-        public VersionStatus Status { get; }
-        public DateTime Saved { get; }
-        public string LanguageBranch { get; }
-        public bool IsMasterLanguageBranch { get; }
-        public bool IsCommonDraft { get; }
-        public int MasterVersionID { get; }
+        public ContentReference ContentLink { get; } = contentLink;
+        public VersionStatus Status { get; } = status;
+        public DateTime Saved { get; } = saved;
+        public string LanguageBranch { get; } = languageBranch;
+        public bool IsMasterLanguageBranch { get; } = isMasterLanguageBranch;
+        public bool IsCommonDraft { get; } = isCommonDraft;
+        public int MasterVersionID { get; } = masterVersionId;
     }
 }

@@ -1,32 +1,19 @@
-// Stand-in for EPiServer.ServiceLocation: the registration attributes, Injected<T> and the service locator behind it.
+// Stand-in for EPiServer.ServiceLocation: the registration attributes and Injected<T>.
 namespace EPiServer.ServiceLocation
 {
-    public enum ServiceInstanceScope { Transient, Singleton, Scoped, Hybrid, HttpContext }
+    public enum ServiceInstanceScope { Transient, Singleton }
 
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true)]
-    public class ServiceConfigurationAttribute : Attribute
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class ServiceConfigurationAttribute(Type serviceType) : Attribute
     {
-        public ServiceConfigurationAttribute() { }
-        public ServiceConfigurationAttribute(Type serviceType) => ServiceType = serviceType;
         public ServiceInstanceScope Lifecycle { get; set; }
-        public Type ServiceType { get; set; }
+        public Type ServiceType { get; } = serviceType;
     }
 
+    /// <summary>Marks a class bound from the configuration section named after it.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class OptionsAttribute : Attribute
-    {
-        /// <summary>The configuration section to bind; the class name when not set.</summary>
-        public string ConfigurationSection { get; set; }
-    }
+    public class OptionsAttribute : Attribute { }
 
-    public static class ServiceLocator
-    {
-        /// <summary>The application's root services, set when the CMS stand-in starts.</summary>
-        public static IServiceProvider Current { get; set; }
-    }
-
-    public struct Injected<T> where T : class
-    {
-        public T Service => (T)ServiceLocator.Current?.GetService(typeof(T));
-    }
+    /// <summary>Only named by the plug-in's JSON settings (which never write it).</summary>
+    public struct Injected<T> where T : class { }
 }

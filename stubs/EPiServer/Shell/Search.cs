@@ -39,7 +39,7 @@ namespace EPiServer.Shell.Search
         {
             SearchQuery = searchQuery;
             MaxResults = maxResults;
-            Parameters = parameters ?? new Dictionary<string, object>();
+            Parameters = parameters;
         }
 
         public string SearchQuery { get; }
@@ -61,11 +61,9 @@ namespace EPiServer.Shell.Search
 
 namespace EPiServer.Shell.Web.Mvc.Html
 {
-    public class ToolTipElement
+    public class ToolTipElement(string label, string value)
     {
-        public ToolTipElement() { }
-        public ToolTipElement(string label, string value) { Label = label; Value = value; }
-        public string Label { get; set; }
-        public string Value { get; set; }
+        public string Label { get; } = label;
+        public string Value { get; } = value;
     }
 }

@@ -35,7 +35,7 @@ namespace EPiServer.StandIn
         {
             var store = new ContentStore();
             foreach (var language in Array(json["languages"]))
-                store.Languages.Add(new LanguageBranch(Culture(language["id"]), (string)language["name"], (bool?)language["enabled"] ?? true, store.Languages.Count));
+                store.Languages.Add(new LanguageBranch(Culture(language["id"]), (string)language["name"], (bool?)language["enabled"] ?? true));
             store.DefaultMaster = Culture(Array(json["languages"]).FirstOrDefault(l => (bool?)l["master"] == true)?["id"])
                 ?? store.Languages.FirstOrDefault()?.Culture ?? CultureInfo.InvariantCulture;
             foreach (var root in (json["roots"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
@@ -65,14 +65,9 @@ namespace EPiServer.StandIn
         private static ContentType ReadContentType(JToken json)
         {
             var kind = (string)json["base"] ?? "Page";
-            var type = kind == "Block" ? new BlockType() : new ContentType();
-            type.ID = (int)json["id"];
-            type.Name = (string)json["name"];
+            var type = new ContentType { ID = (int)json["id"], Name = (string)json["name"], GroupName = (string)json["group"], Base = kind };
             type.GUID = GuidOf(json["guid"], "contenttype:" + type.Name);
             type.DisplayName = (string)json["displayName"] ?? type.Name;
-            type.Description = (string)json["description"];
-            type.GroupName = (string)json["group"];
-            type.Base = kind;
             var modelType = (string)json["modelType"] ?? (ModelTypes.TryGetValue(kind, out var name) ? name : throw new InvalidDataException($"Content type {type.Name}: unknown base \"{kind}\""));
             type.ModelType = FindType(modelType) ?? throw new InvalidOperationException($"Content type {type.Name}: class {modelType} is not loaded (load its assembly before the CMS stand-in starts)");
             foreach (var property in Array(json["properties"]))
@@ -83,15 +78,12 @@ namespace EPiServer.StandIn
                     throw new InvalidDataException($"Content type {type.Name}: \"{typeName}\" is not a property type");
                 type.PropertyDefinitions.Add(new PropertyDefinition
                 {
-                    ID = type.ID * 1000 + type.PropertyDefinitions.Count + 1,
-                    ContentTypeID = type.ID,
                     Name = (string)property["name"],
                     EditCaption = (string)property["caption"] ?? (string)property["name"],
                     HelpText = (string)property["helpText"],
                     Required = (bool?)property["required"] ?? false,
                     LanguageSpecific = (bool?)property["languageSpecific"] ?? false,
                     IsReadOnly = (bool?)property["readOnly"] ?? false,
-                    FieldOrder = type.PropertyDefinitions.Count,
                     Type = new PropertyDefinitionType
                     {
                         Name = typeName,
@@ -128,12 +120,11 @@ namespace EPiServer.StandIn
                 ParentId = (int?)json["parentId"] ?? 0,
                 OwnerId = (int?)json["owner"] ?? 0,
                 SortIndex = Items.Count,
-                Guid = GuidOf(json["guid"], "content:" + id),
                 Type = ContentTypes.FirstOrDefault(t => t.ID == (int)json["contentTypeId"]) ?? throw new InvalidDataException($"Content {id}: unknown contentTypeId")
             };
             item.Master = BranchLanguage(item, Culture(json["masterLanguage"]) ?? DefaultMaster);
             var prototype = NewInstance(item.Type);
-            var branches = json["languages"] as JObject ?? new JObject { [item.Master.Name] = new JObject { ["name"] = json["name"] ?? item.Guid.ToString("N") } };
+            var branches = json["languages"] as JObject ?? new JObject { [item.Master.Name] = new JObject { ["name"] = json["name"] } };
             foreach (var branch in branches.Properties())
             {
                 var language = BranchLanguage(item, Culture(branch.Name));
@@ -144,7 +135,7 @@ namespace EPiServer.StandIn
                     {
                         WorkId = ++lastWorkId,
                         Language = language,
-                        Name = (string)entry["name"] ?? (string)json["name"],
+                        Name = (string)entry["name"],
                         Status = Enum.Parse<VersionStatus>((string)entry["status"] ?? nameof(VersionStatus.Published), true),
                         Saved = (DateTime?)entry["saved"] ?? Now(),
                         StartPublish = (DateTime?)entry["startPublish"],

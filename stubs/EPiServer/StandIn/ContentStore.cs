@@ -12,7 +12,6 @@ namespace EPiServer.StandIn
         internal sealed class Item
         {
             public int Id, ParentId, OwnerId, SortIndex;
-            public Guid Guid;
             public ContentType Type;
             public CultureInfo Master;
             public readonly List<Version> Versions = new();
@@ -97,9 +96,8 @@ namespace EPiServer.StandIn
             PublishDue(item);
             if (link.WorkID > 0)
                 return (item, item.Versions.FirstOrDefault(v => v.WorkId == link.WorkID) ?? throw new ContentNotFoundException(link));
-            var language = option == null || option.Master || option.Language == null ? item.Master : option.Language;
-            var version = Primary(item, BranchLanguage(item, language))
-                ?? (option?.Language == null || option.FallbackToMaster ? Primary(item, BranchLanguage(item, item.Master)) : null);
+            var language = option?.Language ?? item.Master;
+            var version = Primary(item, BranchLanguage(item, language)) ?? (option?.FallbackToMaster == true ? Primary(item, BranchLanguage(item, item.Master)) : null);
             return version == null ? throw new ContentNotFoundException(link, language) : (item, version);
         }
 
@@ -119,12 +117,10 @@ namespace EPiServer.StandIn
         {
             var result = new List<T>();
             lock (Sync)
-                foreach (var item in Items.Values.Where(i => parent != null && i.ParentId == parent.ID).OrderBy(i => i.SortIndex).ThenBy(i => i.Id))
+                foreach (var item in Items.Values.Where(i => parent != null && i.ParentId == parent.ID).OrderBy(i => i.SortIndex))
                 {
                     PublishDue(item);
-                    var language = option?.Language != null && !option.Master ? option.Language : item.Master;
-                    var version = Primary(item, BranchLanguage(item, language))
-                        ?? (option?.Language == null || option.FallbackToMaster ? Primary(item, BranchLanguage(item, item.Master)) : null);
+                    var version = Primary(item, BranchLanguage(item, option?.Language ?? item.Master));
                     if (version == null)
                         continue;
                     var content = Materialize(item, version, false);
@@ -144,7 +140,6 @@ namespace EPiServer.StandIn
                 property.Name = definition.Name;
                 property.IsLanguageSpecific = definition.LanguageSpecific;
                 property.IsReadOnly = definition.IsReadOnly;
-                property.IsRequired = definition.Required;
                 content.Property.Add(property);
             }
             return content;
@@ -167,17 +162,12 @@ namespace EPiServer.StandIn
                 case MediaData media:
                     media.RouteSegment = version.Segment;
                     break;
-                case ContentAssetFolder folder:
-                    folder.ContentOwnerID = Items.TryGetValue(item.OwnerId, out var owner) ? owner.Guid : Guid.Empty;
-                    break;
             }
             content.Name = version.Name;
             content.ContentLink = versioned ? new ContentReference(item.Id, version.WorkId) : new ContentReference(item.Id);
             content.ParentLink = item.ParentId == 0 ? ContentReference.EmptyReference : new ContentReference(item.ParentId);
             content.ContentTypeID = item.Type.ID;
-            content.ContentGuid = item.Guid;
             content.Language = version.Language;
-            content.MasterLanguage = item.Master;
             content.ExistingLanguages = ExistingLanguages(item);
             content.Status = version.Status;
             content.StartPublish = version.StartPublish;
@@ -214,8 +204,8 @@ namespace EPiServer.StandIn
         {
             lock (Sync)
             {
-                var data = content as ContentData ?? throw new ArgumentException($"{content?.GetType()} is not content of this store", nameof(content));
-                var item = ContentReference.IsNullOrEmpty(content.ContentLink) ? Create(content) : Find(content.ContentLink) ?? throw new ContentNotFoundException(content.ContentLink);
+                var data = (ContentData)content;
+                var item = Find(content.ContentLink) ?? throw new ContentNotFoundException(content.ContentLink);
                 var language = BranchLanguage(item, (content as ILocale)?.Language);
                 var current = Branch(item, language).FirstOrDefault(v => v.WorkId == data.LoadedWorkId);
                 var patch = action.HasFlag(SaveAction.Patch) && current?.Status == VersionStatus.Published;
@@ -269,7 +259,6 @@ namespace EPiServer.StandIn
             SaveAction.Publish => VersionStatus.Published,
             SaveAction.Schedule => VersionStatus.DelayedPublish,
             SaveAction.RequestApproval => VersionStatus.AwaitingApproval,
-            SaveAction.Reject => VersionStatus.Rejected,
             _ => VersionStatus.CheckedOut
         };
 
@@ -281,28 +270,13 @@ namespace EPiServer.StandIn
                 other.Status = VersionStatus.PreviouslyPublished;
         }
 
-        private Item Create(IContent content)
-        {
-            var item = new Item
-            {
-                Id = Items.Keys.DefaultIfEmpty().Max() + 1,
-                ParentId = content.ParentLink?.ID ?? 0,
-                Guid = content.ContentGuid == Guid.Empty ? Guid.NewGuid() : content.ContentGuid,
-                Type = ContentTypes.FirstOrDefault(t => t.ID == content.ContentTypeID) ?? throw new ArgumentException($"Unknown content type {content.ContentTypeID}"),
-                SortIndex = Items.Count
-            };
-            item.Master = BranchLanguage(item, (content as ILocale)?.Language ?? DefaultMaster);
-            Items.Add(item.Id, item);
-            return item;
-        }
-
         internal static void SetCommonDraft(Item item, Version version)
         {
             foreach (var other in Branch(item, version.Language))
                 other.IsCommonDraft = other == version;
         }
 
-        internal ContentVersion ToContentVersion(Item item, Version v) => new(new ContentReference(item.Id, v.WorkId), v.Name, v.Status, v.Saved,
+        internal ContentVersion ToContentVersion(Item item, Version v) => new(new ContentReference(item.Id, v.WorkId), v.Status, v.Saved,
             v.Language.Name, Same(v.Language, BranchLanguage(item, item.Master)), v.IsCommonDraft, v.MasterVersionId);
 
         internal ContentAssetFolder GetAssetFolder(ContentReference link)

@@ -3,7 +3,6 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Unicode;
 using EPiServer.Core;
-using EPiServer.Web;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
@@ -39,7 +38,7 @@ namespace EPiServer.StandIn
             var language = (content as ILocale)?.Language?.Name;
             var html = new StringBuilder($"<!DOCTYPE html>\n<html lang=\"{language}\">\n<head><meta charset=\"utf-8\"><title>{Encoder.Encode(content.Name)}</title></head>\n<body>\n");
             html.Append($"<h1 data-content-id=\"{content.ContentLink}\">{Encoder.Encode(content.Name)}</h1>\n");
-            foreach (var property in content.Property.Where(p => p.Value is string or XhtmlString or Url && !string.IsNullOrWhiteSpace(p.ToString())))
+            foreach (var property in content.Property.Where(p => p.Value is string or XhtmlString && !string.IsNullOrWhiteSpace(p.ToString())))
                 html.Append($"<div data-property=\"{property.Name}\">{(property.Value is XhtmlString xhtml ? xhtml.ToHtmlString() : Encoder.Encode(property.ToString()))}</div>\n");
             return html.Append("</body>\n</html>\n").ToString();
         }

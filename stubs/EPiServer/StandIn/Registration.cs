@@ -19,7 +19,7 @@ namespace EPiServer.StandIn
 {
     public static class CmsStandInServiceCollectionExtensions
     {
-        public const string ContentFileKey = "CmsStandIn:ContentFile";
+        private const string ContentFileKey = "CmsStandIn:ContentFile";
 
         /// <summary>
         /// Registers the CMS services over a content store loaded (on first use) from the file named by "CmsStandIn:ContentFile", and
@@ -41,8 +41,7 @@ namespace EPiServer.StandIn
             services.AddSingleton<IUrlResolver>(sp => sp.GetRequiredService<UrlResolver>());
             services.AddSingleton<IUriSupport, UriSupport>();
             services.AddSingleton<IUrlSegmentGenerator, UrlSegmentGenerator>();
-            services.AddSingleton<SearchProvidersManager>();
-            services.AddSingleton<ISearchProviderManager>(sp => sp.GetRequiredService<SearchProvidersManager>());
+            services.AddSingleton<ISearchProviderManager, SearchProvidersManager>();
             services.AddSingleton<IContentSoftLinkRepository, ContentSoftLinkRepository>();
             services.AddSingleton<ProjectRepository>();
             services.AddSingleton<ContentAssetHelper>();
@@ -54,7 +53,6 @@ namespace EPiServer.StandIn
 
         private static ContentStore Start(IServiceProvider services, IConfiguration configuration)
         {
-            ServiceLocator.Current = services;
             LogManager.LoggerFactory ??= services.GetService<ILoggerFactory>();
             var file = configuration[ContentFileKey];
             if (string.IsNullOrWhiteSpace(file))
@@ -74,34 +72,27 @@ namespace EPiServer.StandIn
             {
                 foreach (var attribute in type.GetCustomAttributes<ServiceConfigurationAttribute>(false))
                 {
-                    var serviceType = attribute.ServiceType ?? type;
-                    services.Add(new ServiceDescriptor(serviceType, type, attribute.Lifecycle switch
-                    {
-                        ServiceInstanceScope.Singleton => ServiceLifetime.Singleton,
-                        ServiceInstanceScope.Scoped or ServiceInstanceScope.Hybrid or ServiceInstanceScope.HttpContext => ServiceLifetime.Scoped,
-                        _ => ServiceLifetime.Transient
-                    }));
-                    if (!serviceType.IsGenericTypeDefinition)
-                        typeof(CmsStandInServiceCollectionExtensions).GetMethod(nameof(AddAccessor), BindingFlags.NonPublic | BindingFlags.Static)
-                            .MakeGenericMethod(serviceType).Invoke(null, new object[] { services });
+                    services.Add(new ServiceDescriptor(attribute.ServiceType, type,
+                        attribute.Lifecycle == ServiceInstanceScope.Singleton ? ServiceLifetime.Singleton : ServiceLifetime.Transient));
+                    typeof(CmsStandInServiceCollectionExtensions).GetMethod(nameof(AddAccessor), BindingFlags.NonPublic | BindingFlags.Static)
+                        .MakeGenericMethod(attribute.ServiceType).Invoke(null, new object[] { services });
                 }
-                if (type.GetCustomAttribute<OptionsAttribute>() is { } options)
+                if (type.GetCustomAttribute<OptionsAttribute>() != null)
                     typeof(CmsStandInServiceCollectionExtensions).GetMethod(nameof(AddOptions), BindingFlags.NonPublic | BindingFlags.Static)
-                        .MakeGenericMethod(type).Invoke(null, new object[] { services, options.ConfigurationSection ?? type.Name });
+                        .MakeGenericMethod(type).Invoke(null, new object[] { services });
             }
         }
 
         private static void AddAccessor<T>(IServiceCollection services) where T : class =>
             services.TryAddTransient<Func<T>>(sp => () => sp.GetRequiredService<T>());
 
-        private static void AddOptions<T>(IServiceCollection services, string section) where T : class =>
-            services.AddOptions<T>().BindConfiguration(section);
+        private static void AddOptions<T>(IServiceCollection services) where T : class =>
+            services.AddOptions<T>().BindConfiguration(typeof(T).Name);
 
         private sealed class StartFilter : IStartupFilter
         {
             public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => app =>
             {
-                ServiceLocator.Current = app.ApplicationServices;
                 LogManager.LoggerFactory = app.ApplicationServices.GetService<ILoggerFactory>();
                 next(app);
             };

@@ -17,15 +17,13 @@ namespace EPiServer.StandIn
             store.Load<T>(contentLink, language == null ? null : LanguageLoaderOption.FallbackWithMaster(language));
 
         public T Get<T>(ContentReference contentLink, LoaderOptions settings) where T : IContentData =>
-            store.Load<T>(contentLink, settings?.Get<LanguageLoaderOption>());
-
-        public IEnumerable<T> GetChildren<T>(ContentReference contentLink) where T : IContentData => store.Children<T>(contentLink, null);
+            store.Load<T>(contentLink, settings?.Language);
 
         public IEnumerable<T> GetChildren<T>(ContentReference contentLink, LoaderOptions settings) where T : IContentData =>
-            store.Children<T>(contentLink, settings?.Get<LanguageLoaderOption>());
+            store.Children<T>(contentLink, settings?.Language);
 
         public IEnumerable<T> GetChildren<T>(ContentReference contentLink, LoaderOptions settings, int startIndex, int maxRows) where T : IContentData =>
-            GetChildren<T>(contentLink, settings).Skip(Math.Max(startIndex, 0)).Take(Math.Max(maxRows, 0)).ToList();
+            GetChildren<T>(contentLink, settings).Skip(startIndex).Take(maxRows).ToList();
 
         /// <summary>No access check is made: the stand-in keeps no access lists.</summary>
         public ContentReference Save(IContent content, SaveAction action, AccessLevel access) => store.Save(content, action);
@@ -49,15 +47,6 @@ namespace EPiServer.StandIn
                 return item == null ? Enumerable.Empty<ContentVersion>() : item.Versions
                     .Where(v => string.IsNullOrEmpty(languageBranch) || string.Equals(v.Language.Name, languageBranch, StringComparison.OrdinalIgnoreCase))
                     .OrderBy(v => v.Saved).Select(v => store.ToContentVersion(item, v)).ToList();
-            }
-        }
-
-        public ContentVersion Load(ContentReference contentLink)
-        {
-            lock (store.Sync)
-            {
-                var (item, version) = store.Resolve(contentLink, null);
-                return store.ToContentVersion(item, version);
             }
         }
 
@@ -90,22 +79,18 @@ namespace EPiServer.StandIn
         public IEnumerable<ContentType> List() => store.ContentTypes.ToList();
         public ContentType Load(int id) => store.ContentTypes.FirstOrDefault(t => t.ID == id);
         public ContentType Load(Guid guid) => store.ContentTypes.FirstOrDefault(t => t.GUID == guid);
-        public ContentType Load(string name) => store.ContentTypes.FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));
     }
 
     public class LanguageBranchRepository(ContentStore store) : ILanguageBranchRepository
     {
-        public IList<LanguageBranch> ListAll() => store.Languages.ToList();
         public IList<LanguageBranch> ListEnabled() => store.Languages.Where(l => l.Enabled).ToList();
         public LanguageBranch Load(string languageId) => store.Languages.FirstOrDefault(l => string.Equals(l.LanguageID, languageId, StringComparison.OrdinalIgnoreCase));
-        public LanguageBranch Load(CultureInfo culture) => Load(culture?.Name);
-        public LanguageBranch LoadFirstEnabledBranch() => store.Languages.Where(l => l.Enabled).OrderBy(l => l.SortIndex).FirstOrDefault();
+        public LanguageBranch LoadFirstEnabledBranch() => store.Languages.FirstOrDefault(l => l.Enabled);
     }
 
     public class SiteDefinitionRepository(ContentStore store) : ISiteDefinitionRepository, ISiteDefinitionResolver
     {
         public SiteDefinition Get(Guid id) => store.Sites.FirstOrDefault(s => s.Id == id);
-        public SiteDefinition Get(string siteName) => store.Sites.FirstOrDefault(s => string.Equals(s.Name, siteName, StringComparison.OrdinalIgnoreCase));
         public IEnumerable<SiteDefinition> List() => store.Sites.ToList();
 
         /// <summary>The site whose start page or site assets contain the content; else the wildcard site; else the current site.</summary>
@@ -143,20 +128,16 @@ namespace EPiServer.StandIn
             lock (store.Sync)
             {
                 var links = from item in store.Items.Values
-                            from language in item.Versions.Select(v => v.Language).DistinctBy(l => l.Name)
-                            let version = ContentStore.Primary(item, language)
-                            from value in version.Values.Values
+                            from language in store.ExistingLanguages(item)
+                            from value in ContentStore.Primary(item, language).Values.Values
                             from target in References(value)
                             where reversed ? target.ID == contentLink.ID : item.Id == contentLink.ID
-                            select new SoftLink
-                            {
-                                OwnerContentLink = new ContentReference(item.Id),
-                                OwnerLanguage = language,
-                                ReferencedContentLink = target.ToReferenceWithoutVersion(),
-                                SoftLinkType = typeof(MediaData).IsAssignableFrom(store.Find(target)?.Type.ModelType)
-                                    ? ReferenceType.ImageReference : ReferenceType.PageLinkReference
-                            };
-                return links.DistinctBy(l => (l.OwnerContentLink.ID, l.OwnerLanguage.Name, l.ReferencedContentLink.ID)).ToList();
+                            select (Owner: item.Id, Target: target.ToReferenceWithoutVersion());
+                return links.Distinct().Select(l => new SoftLink
+                {
+                    OwnerContentLink = new ContentReference(l.Owner),
+                    SoftLinkType = typeof(MediaData).IsAssignableFrom(store.Find(l.Target)?.Type.ModelType) ? ReferenceType.ImageReference : ReferenceType.PageLinkReference
+                }).ToList();
             }
         }
 

@@ -47,7 +47,7 @@ namespace EPiServer.StandIn
                     return null;
                 if (culture.Name.Length == 0)
                     culture = store.DefaultMaster;
-                if (args?.ContextMode is ContextMode.Preview or ContextMode.Edit)
+                if (args?.ContextMode == ContextMode.Preview)
                     return $"/preview/{culture.Name}/{contentLink}";
                 if (!Routable.Contains(item.Type.Base))
                     return null;

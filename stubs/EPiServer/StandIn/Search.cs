@@ -31,13 +31,12 @@ namespace EPiServer.StandIn
         public string Category => category;
 
         /// <summary>
-        /// Every language branch of content of this area whose name contains the search text, below the "searchRoots" ids (comma-separated
-        /// or a number) and, with "filterOnDeleted", not in the wastebasket; at most MaxResults hits.
+        /// Every language branch of content of this area whose name contains the search text, below the "searchRoots" id (when given)
+        /// and, with "filterOnDeleted", not in the wastebasket; at most MaxResults hits.
         /// </summary>
         public IEnumerable<SearchResult> Search(Query query)
         {
-            var roots = query.Parameters.TryGetValue("searchRoots", out var r) && r != null
-                ? r.ToString().Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList() : new List<int>();
+            var root = query.Parameters.TryGetValue("searchRoots", out var r) ? r as int? : null;
             var skipDeleted = query.Parameters.TryGetValue("filterOnDeleted", out var d) && d is true;
             var hits = new List<(ContentStore.Item Item, ContentStore.Version Version)>();
             lock (store.Sync)
@@ -45,14 +44,14 @@ namespace EPiServer.StandIn
                 var wasteBasket = store.GetRoot("wasteBasket")?.ID ?? 0;
                 foreach (var item in store.Items.Values.Where(i => bases.Contains(i.Type.Base)).OrderBy(i => i.SortIndex))
                 {
-                    if ((roots.Count > 0 && !roots.Any(root => store.IsUnder(item, root))) || (skipDeleted && store.IsUnder(item, wasteBasket)))
+                    if ((root != null && !store.IsUnder(item, root.Value)) || (skipDeleted && store.IsUnder(item, wasteBasket)))
                         continue;
                     hits.AddRange(store.ExistingLanguages(item).Select(l => ContentStore.Primary(item, l))
                         .Where(v => string.IsNullOrEmpty(query.SearchQuery) || (v.Name ?? "").Contains(query.SearchQuery, StringComparison.OrdinalIgnoreCase))
                         .Select(v => (item, v)));
                 }
             }
-            return hits.Take(Math.Max(query.MaxResults, 0)).Select(hit => Result(hit.Item, hit.Version)).ToList();
+            return hits.Take(query.MaxResults).Select(hit => Result(hit.Item, hit.Version)).ToList();
         }
 
         private SearchResult Result(ContentStore.Item item, ContentStore.Version version)
@@ -67,8 +66,6 @@ namespace EPiServer.StandIn
             };
             result.Metadata["Id"] = new ContentReference(item.Id).ToString();
             result.Metadata["LanguageBranch"] = version.Language.Name;
-            result.Metadata["ParentId"] = new ContentReference(item.ParentId).ToString();
-            result.Metadata["ContentTypeId"] = item.Type.ID.ToString();
             result.ToolTipElements.Add(new ToolTipElement("ID", item.Id.ToString()));
             result.ToolTipElements.Add(new ToolTipElement("Type", item.Type.DisplayName));
             result.ToolTipElements.Add(new ToolTipElement("Status", version.Status.ToString()));

@@ -1,6 +1,5 @@
 // Stand-in for the site's own content classes: one shared-block class and one custom-content class that content types use unless they name another.
 using EPiServer.Core;
-using EPiServer.Data.Entity;
 
 namespace EPiServer.StandIn
 {
@@ -8,8 +7,5 @@ namespace EPiServer.StandIn
     public class SharedBlock : BlockData, IContent, ILocalizable, IVersionable, IChangeTrackable { }
 
     /// <summary>Content of a custom kind: neither page, block, media, folder nor catalog content.</summary>
-    public class CustomContent : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable, IReadOnly<CustomContent>
-    {
-        public CustomContent CreateWritableClone() => (CustomContent)CloneData();
-    }
+    public class CustomContent : ContentData, IContent, ILocalizable, IVersionable, IChangeTrackable { }
 }

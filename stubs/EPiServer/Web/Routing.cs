@@ -5,7 +5,7 @@ namespace EPiServer.Web.Routing
 {
     public class UrlResolverArguments
     {
-        public ContextMode ContextMode { get; set; } = ContextMode.Default;
+        public ContextMode ContextMode { get; set; }
         public bool ForceCanonical { get; set; }
     }
 

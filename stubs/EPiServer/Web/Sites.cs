@@ -4,9 +4,9 @@ using EPiServer.Core;
 
 namespace EPiServer.Web
 {
-    public enum ContextMode { Undefined, Default, Edit, Preview }
+    public enum ContextMode { Default, Preview }
 
-    public enum HostDefinitionType { Undefined, Primary, Edit, RedirectPermanent, RedirectTemporary }
+    public enum HostDefinitionType { Undefined, Primary, Edit }
 
     public class HostDefinition
     {
@@ -45,7 +45,6 @@ namespace EPiServer.Web
     public interface ISiteDefinitionRepository
     {
         SiteDefinition Get(Guid id);
-        SiteDefinition Get(string siteName);
         IEnumerable<SiteDefinition> List();
     }
 
