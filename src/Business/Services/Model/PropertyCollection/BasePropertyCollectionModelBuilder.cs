@@ -15,7 +15,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.PropertyCollection
     public abstract class BasePropertyCollectionModelBuilder : IPropertyCollectionModelBuilder
     {
         /// <summary>
-        /// Takes the services as both subclasses pass them; the walk below needs none of them.
+        /// Takes the services as the subclasses pass them; the walk below needs none of them.
         /// </summary>
         protected BasePropertyCollectionModelBuilder(IContentModelTypeService contentModelTypeService,
             IAdapterFactory adapterFactory, Func<IContentTypeService> contentTypeServiceAccessor)

@@ -18,7 +18,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
 
         public object Apply(PropertyModel model, Type valueType)
         {
-            var links = model?.Value as IEnumerable<LinkItemModel>;
+            var links = model.Value as IEnumerable<LinkItemModel>;
             return links == null ? null : new LinkItemCollection(links.Select(link => new LinkItem
             {
                 Href = link.Href,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EPiServer;
 using EPiServer.Core;
 using Lanvodex.Translation.Core.Business.Adapters;
 using Lanvodex.Translation.Core.Models;
