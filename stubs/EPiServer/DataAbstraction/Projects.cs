@@ -5,7 +5,7 @@ using EPiServer.StandIn;
 
 namespace EPiServer.DataAbstraction
 {
-    public enum ProjectStatus { Active, Published, Archived }
+    public enum ProjectStatus { New, Active, Published, Archived }
 
     public class Project
     {

@@ -73,7 +73,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Preview
 				try {
 					request.Headers.Add("Authorization", auth);
 
-					var response = httpClient.SendAsync(request).Result;
+					var response = httpClient.SendAsync(request).GetAwaiter().GetResult();
 					response.EnsureSuccessStatusCode();
 
 					return new PreviewResult {
