@@ -231,10 +231,9 @@ namespace Lanvodex.Translation.Core.Controllers
         /// </summary>
         [HttpGet]
         [ActionName("forms-generic-list-type")]
+        [Route("forms-generic-list-type")]
         public ActionResult GetFormGenericListType()
         {
-            // Unlike the other actions, this one has an ActionName but no Route template, so its
-            // URL depends on how conventional routing treats this controller.
             return InvokeSafely(() =>
             {
                 // A null type from the provider would throw when FullName is read.

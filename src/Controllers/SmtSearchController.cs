@@ -198,11 +198,9 @@ public class SmtSearchController : SmtBaseController
     /// <param name="siteId">site Id to run search on, if it is is null then request is executed against highest weight site.</param>
     /// <returns>Response&lt;IEnumerable&lt;SearchResultModel&gt;&gt;</returns>
     [HttpGet]
-    [Route("media/custom")]
+    [Route("custom/detail")]
     public ActionResult DetailSearchCustom(string term, string locale, Guid? siteId)
     {
-        // This detail search for custom content is routed under "media/custom", not
-        // "custom/detail" like the other types.
         return InvokeSafely(() =>
         {
             Models.Parameters.Pagination pagination = PaginationDataBinder.GetPagination(Request);

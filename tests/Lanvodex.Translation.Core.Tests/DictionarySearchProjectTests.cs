@@ -23,6 +23,7 @@ public class DictionarySearchProjectTests(ExampleHost host) : IClassFixture<Exam
         var hits = Data(await Get("search/pages/detail?term=o&locale=sv&offset=0&limit=1"))["items"]!;
         Assert.Equal("Om oss", (string?)Assert.Single(hits)["title"]);
         Assert.Equal("11", (string?)hits[0]!["metadata"]!["Id"]);
+        Assert.Equal("Opening hours", (string?)Assert.Single(Data(await Get("search/custom/detail?term=open"))["items"]!)["title"]);
     }
 
     [Fact]
@@ -100,6 +101,6 @@ public class DictionarySearchProjectTests(ExampleHost host) : IClassFixture<Exam
     {
         Assert.Equal("Name = EPiServer.Commerce.Catalog.ContentTypes.CatalogContentBase", (string?)Data(await Get("dictionary/catalog-base-type")));
         Assert.Equal("link = 60", (string?)Data(await Get("dictionary/catalog-root-link")));
-        Assert.StartsWith("Name = EPiServer.Forms.EditView.PropertyGenericList", (string?)Data(await Get("dictionary")));
+        Assert.StartsWith("Name = EPiServer.Forms.EditView.PropertyGenericList", (string?)Data(await Get("dictionary/forms-generic-list-type")));
     }
 }

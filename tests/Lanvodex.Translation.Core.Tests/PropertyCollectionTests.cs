@@ -1,3 +1,6 @@
+using Lanvodex.Translation.Core.Business.Services.Model.Properties;
+using Lanvodex.Translation.Core.Models;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Lanvodex.Translation.Core.Tests;
@@ -39,5 +42,13 @@ public class PropertyCollectionTests(ExampleHost host) : IClassFixture<ExampleHo
 
         Assert.True(JToken.DeepEquals(properties, Properties(await client.GetJson("pages/11?locale=sv"))));
         Assert.Equal("About us", (string?)Properties(await client.GetJson("pages/11?locale=en"))["heading"]!["value"]);
+    }
+
+    [Fact]
+    public void PropertyModelWithNullMembersWritesNullsWhenTheSerializerIncludesThem()
+    {
+        var json = JObject.Parse(JsonConvert.SerializeObject(new PropertyModel(PropertyType.String) { Name = "Heading", Type = "String" }));
+        Assert.Equal(JTokenType.Null, json["Value"]!.Type);
+        Assert.Equal("Heading", JsonConvert.DeserializeObject<PropertyModel>(json.ToString())!.Name);
     }
 }

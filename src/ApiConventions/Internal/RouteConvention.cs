@@ -47,8 +47,9 @@ internal class RouteConvention : IControllerModelConvention
     /// </summary>
     internal static string ToSafeRoute(string route)
     {
-        // PathString throws if the value is non-empty and does not start with '/'.
-        var path = new PathString(route);
+        // PathString throws if the value is non-empty and does not start with '/', so a relative
+        // route such as "api/x" gets one; the combined templates drop it again.
+        var path = new PathString(string.IsNullOrEmpty(route) || route[0] == '/' ? route : "/" + route);
         return path.ToUriComponent();
     }
 }

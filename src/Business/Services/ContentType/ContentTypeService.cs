@@ -3,6 +3,7 @@ using System.Linq;
 using EPiServer.DataAbstraction;
 using EPiServer.Logging;
 using EPiServer.ServiceLocation;
+using Lanvodex.Translation.Core.Business.Exceptions;
 using Lanvodex.Translation.Core.Business.Services.Model;
 using Lanvodex.Translation.Core.Models;
 
@@ -58,6 +59,8 @@ public class ContentTypeService : IContentTypeService
     public IEnumerable<ContentTypeFieldModel> ListContentTypeFields(int id, bool showAll = false)
     {
         var contentType = contentTypeRepository.Load(id);
+        if (contentType == null)
+            throw new ContentNotFoundException($"Content type id=\"{id}\" was not found");
         var contentModelType = contentModelTypeService.GetContentModelType(contentType.ModelType);
         Logger.Debug($"Found contentModelType=\"{contentModelType}\" for contentTypeId=\"{id}\"");
         // Definitions are cloned because IsLocalizableField may set LanguageSpecific, and the

@@ -21,13 +21,11 @@ namespace Lanvodex.Translation.Core.Business.Services.Preview
 
 		// Http client is intended to be instantiated once and re-used throughout the life of an application.
 		// More details here: https://msdn.microsoft.com/en-us/library/system.net.http.httpclient(v=vs.110).aspx
-		private readonly HttpClient httpClient;
+		private static readonly HttpClient httpClient = new HttpClient { Timeout = TimeSpan.FromMilliseconds(TIMEOUT) };
 
 		public HtmlPreviewContentService(IUrlResolver urlResolver, IAdapterFactory adapterFactory) {
 			this.urlResolver = urlResolver;
 			this.adapterFactory = adapterFactory;
-
-			httpClient = new HttpClient { Timeout = TimeSpan.FromMilliseconds(TIMEOUT) };
 		}
 
 		public string GetContentPreviewUrl(ContentReference link, string locale, string basePreviewUrl) {
@@ -79,9 +77,9 @@ namespace Lanvodex.Translation.Core.Business.Services.Preview
 					return new PreviewResult {
 						PreviewUrl = previewUrl,
 						Code = response.StatusCode,
-						Html = response.Content.ReadAsStringAsync().Result
+						Html = response.Content.ReadAsStringAsync().GetAwaiter().GetResult()
 					};
-				} catch (HttpRequestException ex) {
+				} catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException) {
 					logger.Error($"Error on preview url=\"{previewUrl}\"", ex);
 
 					return new PreviewResult {

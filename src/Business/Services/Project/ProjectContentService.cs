@@ -107,7 +107,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Project
 
 			projectRepository.SaveItems(new[] { projectItem });
 
-			projectItem = projectRepository.ListItems(project.ID).FirstOrDefault(x => x.ContentLink == parsedAssetId);
+			projectItem = projectRepository.ListItems(project.ID).FirstOrDefault(x => x.ContentLink == projectItem.ContentLink && Equals(x.Language, projectItem.Language));
 			if (projectItem == null)
 				throw new ProjectItemSavingException(projectId, assetId);
 

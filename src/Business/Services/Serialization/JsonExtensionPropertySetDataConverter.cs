@@ -53,7 +53,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
 
                 // Other properties go through the same serializer, so its converters and naming
                 // also apply to nested values.
-                var property = new JProperty(propertyInfoName, JToken.FromObject(kvp.Value, serializer));
+                var property = new JProperty(propertyInfoName, kvp.Value == null ? JValue.CreateNull() : JToken.FromObject(kvp.Value, serializer));
                 jObject.Add(property);
             }
 
@@ -174,7 +174,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
                 foreach (var dataProperty in propertyModelDictionary)
                 {
                     // Keys pass through the naming strategy, so "Title" is written as "title".
-                    var property = new JProperty(GetResolvedName(dataProperty.Key, serializer), JToken.FromObject(dataProperty.Value, serializer));
+                    var property = new JProperty(GetResolvedName(dataProperty.Key, serializer), dataProperty.Value == null ? JValue.CreateNull() : JToken.FromObject(dataProperty.Value, serializer));
                     data.Add(property);
                 }
             }

@@ -181,7 +181,7 @@ namespace Lanvodex.Translation.Core.Business.Services.System
 
             if (string.IsNullOrEmpty(urlText)
                 || (!Uri.TryCreate(urlText, UriKind.RelativeOrAbsolute, out var rootUrl)
-                    && !rootUrl.IsAbsoluteUri))
+                    && rootUrl?.IsAbsoluteUri != true))
             {
                 logger.Warning($"Couldn't find URL for pageID=\"{ContentReference.StartPage}\" locale=\"{locale}\"");
                 // The unresolved text is passed through as it is, which may be null or empty.

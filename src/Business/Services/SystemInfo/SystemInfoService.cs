@@ -210,7 +210,7 @@ namespace Lanvodex.Translation.Core.Business.Services.SystemInfo
             });
 
             // NOTE: Uri.Create(UriKind.Absolute) returns false for relative URLs.
-            if (string.IsNullOrEmpty(url) || !Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out var urlInfo) && !urlInfo.IsAbsoluteUri)
+            if (string.IsNullOrEmpty(url) || !Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out var urlInfo) && urlInfo?.IsAbsoluteUri != true)
             {
                 // An empty or unparseable URL is returned as it stands, possibly null or empty,
                 // after a warning.

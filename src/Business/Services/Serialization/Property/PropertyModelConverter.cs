@@ -109,9 +109,9 @@ public class PropertyModelConverter : JsonConverter
         foreach (var property in properties)
         {
             var jsonPropertyName = GetPropertyName(property.Key, propertyModel.PropertyType, serializer);
-            // JToken.FromObject throws on a null value, which can reach here when
-            // NullValueHandling is Include.
-            var jsonPropertyValue = JToken.FromObject(property.Value, serializer);
+            // JToken.FromObject throws on a null value, which reaches here when NullValueHandling is
+            // Include, so a null is written as a JSON null.
+            var jsonPropertyValue = property.Value == null ? JValue.CreateNull() : JToken.FromObject(property.Value, serializer);
             var prop = new JProperty(jsonPropertyName, jsonPropertyValue);
             jsonObject.Add(prop);
         }
