@@ -77,10 +77,10 @@ namespace Lanvodex.Translation.Core.Controllers
             {
                 // The content and its source locale come from the request body; the route id and
                 // targetLocale say what to copy and into which language.
-                var blockModel = GetModel<CustomTypeModel>();
+                var customModel = GetModel<CustomTypeModel>();
                 // A missing xhtmlEditorRender flag is treated as false here and in the details
                 // lookup below, so both steps render the same way.
-                var contentRef = contentUpdateService.CreateLanguageCopy(id, blockModel.Locale, targetLocale, blockModel, xhtmlEditorRender ?? false);
+                var contentRef = contentUpdateService.CreateLanguageCopy(id, customModel.Locale, targetLocale, customModel, xhtmlEditorRender ?? false);
                 // The response is read back through the content service after the copy, so the
                 // client gets the stored state, not an echo of its request.
                 return JsonResult(contentService.GetDetails(contentRef, xhtmlEditorRender: xhtmlEditorRender ?? false));
@@ -99,8 +99,8 @@ namespace Lanvodex.Translation.Core.Controllers
             {
                 // The content to update is identified by the Id in the body; the {id} route
                 // segment is not bound to any parameter of this action.
-                var blockModel = GetModel<CustomTypeModel>();
-                var contentRef = contentUpdateService.Update(blockModel.Id, blockModel, xhtmlEditorRender ?? false);
+                var customModel = GetModel<CustomTypeModel>();
+                var contentRef = contentUpdateService.Update(customModel.Id, customModel, xhtmlEditorRender ?? false);
                 // Details are loaded from the reference the update returns, so the response
                 // reflects the version that was just saved.
                 return JsonResult(contentService.GetDetails(contentRef, xhtmlEditorRender: xhtmlEditorRender ?? false));

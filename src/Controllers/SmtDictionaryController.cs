@@ -203,10 +203,10 @@ namespace Lanvodex.Translation.Core.Controllers
             return InvokeSafely(() =>
             {
                 // The result is a plain text string such as "Name = Some.Namespace.Type" wrapped
-                // in JSON, not a structured object. customType must not be null, or the FullName
+                // in JSON, not a structured object. catalogBaseType must not be null, or the FullName
                 // access throws.
-                var customType = catalogAssemblyProvider.GetCatalogBaseType();
-                return JsonResult((object)$"Name = {customType.FullName}");
+                var catalogBaseType = catalogAssemblyProvider.GetCatalogBaseType();
+                return JsonResult((object)$"Name = {catalogBaseType.FullName}");
             });
         }
 

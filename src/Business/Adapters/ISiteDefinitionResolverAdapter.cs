@@ -7,5 +7,5 @@ namespace Lanvodex.Translation.Core.Business.Adapters;
 public interface ISiteDefinitionResolverAdapter
 {
     SiteDefinition GetByContent(ContentReference contentLink, bool fallbackToWildcard, bool fallbackToEmpty);
-    SiteDefinition Get(HttpRequest requestBase);
+    SiteDefinition Get(HttpRequest request);
 }

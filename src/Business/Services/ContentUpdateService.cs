@@ -86,20 +86,20 @@ namespace Lanvodex.Translation.Core.Business.Services
         {
             // Parse throws on malformed input, unlike Update and SetStatus, which turn a bad link
             // into ContentNotFoundException.
-            var resourceContent = ContentReference.Parse(contentLink);
+            var contentReference = ContentReference.Parse(contentLink);
             localeTo = localeTo.Trim();
             localeFrom = localeFrom?.Trim();
 
             // Without a source locale the master-language branch is read from the unversioned
             // link. With one, the given version and language are read.
             var sourceContent = string.IsNullOrWhiteSpace(localeFrom) ?
-                contentRepository.Get<IContent>(resourceContent.ToReferenceWithoutVersion(), LanguageSelector.MasterLanguage()) :
-                contentRepository.Get<IContent>(resourceContent, new LanguageSelector(localeFrom));
+                contentRepository.Get<IContent>(contentReference.ToReferenceWithoutVersion(), LanguageSelector.MasterLanguage()) :
+                contentRepository.Get<IContent>(contentReference, new LanguageSelector(localeFrom));
 
             var createLanguageContent =
                 CreateWritableContent(
                     adapterFactory.ContentRepositoryAdapter(contentRepository).CreateLanguageBranch<IContent>(
-                        resourceContent,
+                        contentReference,
                         new LanguageSelector(localeTo)));
 
             // An empty model name falls back to the source name, so the new branch is never saved

@@ -73,20 +73,20 @@ namespace Lanvodex.Translation.Core.Business.Services
         /// Folders are always marked as non-localizable. HasChildren loads the children in the
         /// requested locale just to test whether any exist.
         /// </summary>
-        private FolderModel BuildFolderModel(IContent serialized,
+        private FolderModel BuildFolderModel(IContent content,
                                              IPropertyCollectionModelBuilder propertyCollectionModelBuilder,
                                              string locale)
         {
-            var adapter = adapterFactory.ObjectAdapter(serialized);
+            var adapter = adapterFactory.ObjectAdapter(content);
             return new FolderModel
             {
-                Name = serialized.Name,
+                Name = content.Name,
                 Type = adapter.GetOriginalType().FullName,
-                Properties = propertyCollectionModelBuilder.BuildAllPropertyModels(ContentModelType.Folder, serialized),
-                Id = serialized.ContentLink.ToString(),
-                ParentId = serialized.ParentLink.ToString(),
-                HasChildren = contentLoader.GetChildren<IContent>(serialized.ContentLink, ModelBuilderHelper.ResolveLoaderOptions(locale)).Any(),
-                ContentTypeId = serialized.ContentTypeID,
+                Properties = propertyCollectionModelBuilder.BuildAllPropertyModels(ContentModelType.Folder, content),
+                Id = content.ContentLink.ToString(),
+                ParentId = content.ParentLink.ToString(),
+                HasChildren = contentLoader.GetChildren<IContent>(content.ContentLink, ModelBuilderHelper.ResolveLoaderOptions(locale)).Any(),
+                ContentTypeId = content.ContentTypeID,
                 IsFolder = true,
                 IsLocalizable = false
             };

@@ -66,9 +66,9 @@ namespace Lanvodex.Translation.Core.Business.Services
         /// </summary>
         private static Type FindType(string fullTypeName)
         {
-            var assemblies = AppDomain.CurrentDomain.GetAssemblies()
+            var types = AppDomain.CurrentDomain.GetAssemblies()
                                       .Select(assembly => assembly.GetType(fullTypeName));
-            return assemblies.FirstOrDefault(t => t != null);
+            return types.FirstOrDefault(t => t != null);
         }
 
         public Type GetPropertyLinkDataCollectionGenericType()

@@ -20,8 +20,8 @@ internal class SiteDefinitionResolverAdapter(ISiteDefinitionResolver siteDefinit
     /// Only the host name is used, so the port and path play no part in picking a site; true is
     /// passed to the resolver's fallback parameter.
     /// </summary>
-    public SiteDefinition Get(HttpRequest requestBase)
+    public SiteDefinition Get(HttpRequest request)
     {
-        return siteDefinitionResolver.GetByHostname(requestBase.Host.Host, true);
+        return siteDefinitionResolver.GetByHostname(request.Host.Host, true);
     }
 }

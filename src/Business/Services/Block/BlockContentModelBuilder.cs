@@ -76,7 +76,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Block
 
             // A link carrying a version (e.g. "12_345") differs from its versionless form, so it
             // points at a specific version and the common draft lookup below is skipped.
-            bool referenceForLocale = contentId.ToReferenceWithoutVersion() != contentId;
+            bool isVersion = contentId.ToReferenceWithoutVersion() != contentId;
             IVersionable versionable = content as IVersionable;
 
             string name = contentInstance.Name;
@@ -110,7 +110,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Block
             VersionStatus status = versionable?.Status ?? VersionStatus.NotCreated;
             DateTime? saved = (content as IChangeTrackable)?.Saved;
 
-            if (!referenceForLocale)
+            if (!isVersion)
             {
                 // For a versionless link, the common draft for the locale overrides status and
                 // saved time; when there is no draft, the content's own values are kept.

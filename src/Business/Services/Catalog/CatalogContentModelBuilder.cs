@@ -91,10 +91,10 @@ public class CatalogContentModelBuilder : ICatalogContentModelBuilder
         var contentRef = content.ContentLink;
         // A reference that carries a version id points at a specific draft. For an unversioned
         // reference, status and saved time are taken from the common draft when one exists.
-        var isCommonDraft = contentRef.ToReferenceWithoutVersion() != contentRef;
+        var isVersion = contentRef.ToReferenceWithoutVersion() != contentRef;
         var versionStatus = versionable.Status;
         var saved = (writableContent as IChangeTrackable)?.Saved;
-        if (!isCommonDraft)
+        if (!isVersion)
         {
             var versionContentObject = contentVersionRepository.LoadCommonDraft(content.ContentLink, locale);
             versionStatus = versionContentObject?.Status ?? versionStatus;
@@ -109,12 +109,12 @@ public class CatalogContentModelBuilder : ICatalogContentModelBuilder
             currentLocale = null;
         }
         
-        var folderPageModelBuilder =
+        var localizablePropertyModelBuilder =
             propertyCollectionModelBuilderFactory.LocalizablePropertiesModelBuilder(writableContent.ContentLink,
                 false);
         // Content counts as a localizable item only if it has a language and at least one natural
         // localizable property. Everything else is marked as a folder.
-        var isPage = currentLocale != null && folderPageModelBuilder.BuildNaturalPropertyModels(ContentModelType.Catalog, writableContent).Any();
+        var isLocalizable = currentLocale != null && localizablePropertyModelBuilder.BuildNaturalPropertyModels(ContentModelType.Catalog, writableContent).Any();
 
         return new CatalogModel
         {
@@ -127,8 +127,8 @@ public class CatalogContentModelBuilder : ICatalogContentModelBuilder
             Locales = localizable.ExistingLanguages?.Select(lang => lang.Name) ?? Enumerable.Empty<string>(),
             HasChildren = contentLoader.GetChildren<IContent>(writableContent.ContentLink, ModelBuilderHelper.ResolveLoaderOptions(locale)).Any(),
             ContentTypeId = writableContent.ContentTypeID,
-            IsFolder = !isPage,
-            IsLocalizable = isPage,
+            IsFolder = !isLocalizable,
+            IsLocalizable = isLocalizable,
             Status = versionStatus,
             StartPublish = versionable.StartPublish,
             StopPublish = versionable.StopPublish,

@@ -102,11 +102,11 @@ public class ContentTypeModelBuilder : IContentTypeModelBuilder
             return null;
         }
 
-        var blockTypeAttribute = blockPropertyDefinitionType.BlockType.GUID;
+        var blockTypeGuid = blockPropertyDefinitionType.BlockType.GUID;
         
         // The lookup is by the block type's GUID, and null is returned when no content type has
         // that GUID.
-        return contentTypeRepository.Load(blockTypeAttribute)?.ID;
+        return contentTypeRepository.Load(blockTypeGuid)?.ID;
     }
 
     /// <summary>

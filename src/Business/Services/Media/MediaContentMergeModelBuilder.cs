@@ -48,15 +48,15 @@ namespace Lanvodex.Translation.Core.Business.Services.Media
 
             // Checks the original type so that proxy subclasses of the content still resolve to
             // the base types.
-            var implementedInterface = serializers.Keys.FirstOrDefault(key => key.IsAssignableFrom(content.GetOriginalType()));
-            if (implementedInterface == null)
+            var type = serializers.Keys.FirstOrDefault(key => key.IsAssignableFrom(content.GetOriginalType()));
+            if (type == null)
             {
                 // Content that is neither media nor a folder is skipped with null.
                 return null;
             }
 
             // A builder result that is not a TreeContentModel also becomes null.
-            return serializers[implementedInterface].Build(content, propertyCollectionModelBuilder, locale) as TreeContentModel;
+            return serializers[type].Build(content, propertyCollectionModelBuilder, locale) as TreeContentModel;
         }
 
         ContentModel IModelBuilder.Build(IContent contentData, IPropertyCollectionModelBuilder propertyCollectionModelBuilder)

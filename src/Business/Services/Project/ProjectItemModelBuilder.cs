@@ -78,9 +78,9 @@ namespace Lanvodex.Translation.Core.Business.Services.Project
 
 			try {
 				var content = contentLoader.Get<IContent>(item.ContentLink);
-				var iAdapter = adapterFactory.ObjectAdapter(content);
+				var objectAdapter = adapterFactory.ObjectAdapter(content);
 
-				var contentType = iAdapter.GetOriginalType();
+				var contentType = objectAdapter.GetOriginalType();
 				var key = builderByType.Keys.FirstOrDefault(key => key.IsAssignableFrom(contentType));
 				if (key != null)
 					return builderByType[key].Build(content, propertyCollectionModelBuilderFactory.NoProperties());

@@ -92,8 +92,8 @@ public abstract class BaseSearchContentService<T> : ISearchContentService<T> whe
         var searchCount = Math.Min((pagination.Offset + pagination.Limit) * (locale == null ? 1 : AvgLocaleCountResult),
             MaxCountResult);
 
-        var filter = new Query(term, searchCount, parameters);
-        var result = searchProvider.Provider.Search(filter) ?? Enumerable.Empty<SearchResult>();
+        var query = new Query(term, searchCount, parameters);
+        var result = searchProvider.Provider.Search(query) ?? Enumerable.Empty<SearchResult>();
 
         // Paging happens after locale filtering, so the offsets count matching hits only.
         return result.Where(FilterByLocale(locale)).GetPaged(pagination);

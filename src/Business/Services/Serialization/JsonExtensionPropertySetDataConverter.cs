@@ -44,8 +44,8 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
             foreach (var kvp in propertyInfos)
             {
                 var propertyInfoName = GetPropertyName(kvp.Key, serializer);
-                var isDictionary = kvp.Key.GetCustomAttribute<JsonExtensionPropertySetDataAttribute>();
-                if (isDictionary is not null)
+                var propertySetAttribute = kvp.Key.GetCustomAttribute<JsonExtensionPropertySetDataAttribute>();
+                if (propertySetAttribute is not null)
                 {
                     AddPropertySetObject(jObject, propertyInfoName, kvp.Value, serializer);
                     continue;
@@ -83,7 +83,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
                 {
                     var deserializedValue = property.GetCustomAttribute<JsonExtensionPropertySetDataAttribute>() is null
                         ? jToken.ToObject(property.PropertyType)
-                        : GetPropertySetObject(jToken as JObject, GetPropertyType(property));
+                        : GetPropertySetObject(jToken as JObject, GetDictionaryValueType(property));
                     property.SetValue(value, deserializedValue);
                 }
             }
@@ -115,9 +115,9 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
 
         private static readonly string _typeMismatchErrorMessage = "JsonExtensionPropertySetDataAttribute must be IDictionary<string, T>";
 
-        private static object? GetPropertySetObject(JObject? jObject, Type objType)
+        private static object? GetPropertySetObject(JObject? jObject, Type valueType)
         {
-            var dictType = typeof(Dictionary<,>).MakeGenericType(typeof(string), objType);
+            var dictType = typeof(Dictionary<,>).MakeGenericType(typeof(string), valueType);
             // The dictionary ignores key case; entries whose keys differ only in case make Add
             // throw.
             var dictInstance = Activator.CreateInstance(dictType, StringComparer.InvariantCultureIgnoreCase);
@@ -134,7 +134,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
 
             foreach (var item in data)
             {
-                dictType.GetMethod("Add")!.Invoke(dictInstance, new object[] { item.Name, item.Value.ToObject(objType) });
+                dictType.GetMethod("Add")!.Invoke(dictInstance, new object[] { item.Name, item.Value.ToObject(valueType) });
             }
 
             return dictInstance;
@@ -144,7 +144,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
         /// The declared type must be exactly IDictionary&lt;string, T&gt;; a concrete Dictionary
         /// type is rejected.
         /// </summary>
-        private static Type GetPropertyType(PropertyInfo propertyInfo)
+        private static Type GetDictionaryValueType(PropertyInfo propertyInfo)
         {
             var propertyType = propertyInfo.PropertyType;
             if (!propertyType.IsGenericType

@@ -6,7 +6,7 @@ namespace Lanvodex.Translation.Core.Business.Services.SystemInfo;
 
 public interface ISystemInfoService
 {
-    SystemInfoModel GetInfo(HttpRequest requestBase);
+    SystemInfoModel GetInfo(HttpRequest request);
     SearchProviderModel? GetPageSearchProvider();
     SearchProviderModel? GetBlockSearchProvider();
     SearchProviderModel? GetMediaSearchProvider();

@@ -65,15 +65,15 @@ namespace Lanvodex.Translation.Core.Business.Services.SystemInfo
             this.siteDefinitionRepository = siteDefinitionRepository;
         }
 
-        public SystemInfoModel GetInfo(HttpRequest requestBase)
+        public SystemInfoModel GetInfo(HttpRequest request)
         {
             // The resolved site definition is dereferenced below without a null check, so a
             // request matching no site fails here.
-            var siteDefinition = siteDefinitionResolverAdapter.Get(requestBase);
+            var siteDefinition = siteDefinitionResolverAdapter.Get(request);
 
             // Deferred query; it runs once when the locale list is built below, so enabled
             // languages are read at that point.
-            var locale = languageBranchRepository.ListEnabled().Select(x => x.Culture);
+            var locales = languageBranchRepository.ListEnabled().Select(x => x.Culture);
             var language = languageBranchRepository.LoadFirstEnabledBranch().Culture;
 
             // Null when no primary or undefined host exists, or when the chosen host is the "*"
@@ -99,7 +99,7 @@ namespace Lanvodex.Translation.Core.Business.Services.SystemInfo
             return new SystemInfoModel(
                 siteDefinition.SiteUrl.AbsoluteUri,
                 language.ToString(),
-                locale.Select(locale => new LocaleRootUrlModel(locale.ToString(), GetLocaleRootUrl(siteDefinition.SiteUrl, locale, siteDefinition.StartPage))).ToList(),
+                locales.Select(locale => new LocaleRootUrlModel(locale.ToString(), GetLocaleRootUrl(siteDefinition.SiteUrl, locale, siteDefinition.StartPage))).ToList(),
                 searchInfoModel,
                 primaryHost?.Name,
                 primaryHost?.Url?.AbsoluteUri,

@@ -26,7 +26,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization.Property
                 return null;
             }
             // The value is kept as a raw JToken, so its shape is not checked here.
-            var value = jsonObject.TryGetValue(ValuePropertyName, StringComparison.InvariantCultureIgnoreCase, out var val) ? val : null;
+            var value = jsonObject.TryGetValue(ValuePropertyName, StringComparison.InvariantCultureIgnoreCase, out var valueToken) ? valueToken : null;
 
             return new PropertyModel(PropertyType.Json)
             {

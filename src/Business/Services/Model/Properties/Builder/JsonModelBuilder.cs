@@ -21,12 +21,12 @@ public class JsonModelBuilder : IUpdateablePropertyModelBuilder
     {
         // Any returned value is turned into text first, so both strings and parsed objects are
         // deserialized.
-        var valueModel = model.Value?.ToString();
-        if(!string.IsNullOrWhiteSpace(valueModel))
+        var jsonString = model.Value?.ToString();
+        if(!string.IsNullOrWhiteSpace(jsonString))
         {
             // Uses the shared serializer settings so the restored object has the property's own
             // value type.
-            return JsonConvert.DeserializeObject(valueModel, valueType, GlobalJsonSettings.SerializerSettings);
+            return JsonConvert.DeserializeObject(jsonString, valueType, GlobalJsonSettings.SerializerSettings);
         }
 
         // An empty or whitespace value restores as null rather than failing deserialization.

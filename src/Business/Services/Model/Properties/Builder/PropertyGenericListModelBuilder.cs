@@ -27,8 +27,8 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
             }
             // Matches only when the definition type derives from the generic list type supplied by
             // the forms assembly provider and the resolved type is generic.
-            var t = TypeUtils.GetSubclassOfRawGeneric(formsAssemblyProvider.GetPropertyGenericListType(), propertyDefinitionType);
-            return t != null && t.IsGenericType;
+            var genericListType = TypeUtils.GetSubclassOfRawGeneric(formsAssemblyProvider.GetPropertyGenericListType(), propertyDefinitionType);
+            return genericListType != null && genericListType.IsGenericType;
         }
 
         public object Apply(PropertyModel model, Type valueType)
