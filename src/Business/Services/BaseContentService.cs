@@ -202,7 +202,7 @@ public abstract class BaseContentService<T, TModel> : IContentService<TModel>
             // the CultureInfo constructor throw.
             var content = string.IsNullOrWhiteSpace(locale) ? this.contentLoader.Get<T>(contentReference) : this.contentLoader.Get<T>(contentReference, new CultureInfo(locale));
 
-            return (TModel)this.GetModelBuilder().Build(content, propertyCollectionSerializer);
+            return this.GetModelBuilder().Build(content, propertyCollectionSerializer);
         }
         catch (EPiServer.Core.ContentNotFoundException ex)
         {
@@ -249,9 +249,7 @@ public abstract class BaseContentService<T, TModel> : IContentService<TModel>
             // showAll returns every property; otherwise only localizable ones for this content.
             var propertyCollectionSerializer = showAll ? this.propertyCollectionModelBuilderFactory.GetAllProperties(xhtmlEditorRender) : this.propertyCollectionModelBuilderFactory.LocalizablePropertiesModelBuilder(contentLink, xhtmlEditorRender);
 
-            var model = this.GetModelBuilder().Build(content, propertyCollectionSerializer, locale);
-
-            return (TModel)model;
+            return this.GetModelBuilder().Build(content, propertyCollectionSerializer, locale);
         }
         catch (EPiServer.Core.ContentNotFoundException ex)
         {
@@ -294,9 +292,7 @@ public abstract class BaseContentService<T, TModel> : IContentService<TModel>
 
             var propertyCollectionSerializer = this.propertyCollectionModelBuilderFactory.GetReferences(contentReference, xhtmlEditorRender);
 
-            var model = this.GetModelBuilder().Build(content, propertyCollectionSerializer);
-
-            return (TModel)model;
+            return this.GetModelBuilder().Build(content, propertyCollectionSerializer);
         }
         catch (EPiServer.Core.ContentNotFoundException cnfe)
         {

@@ -248,19 +248,18 @@ namespace Lanvodex.Translation.Core.Business.Services
         /// </summary>
         private static IContent CreateWritableContent(IContent content)
         {
-            var requestContent = content;
             if (!(content is IReadOnly readOnly))
             {
-                return requestContent;
+                return content;
             }
 
-            requestContent = readOnly.CreateWritableClone() as IContent;
-            if (requestContent == null)
+            var writableContent = readOnly.CreateWritableClone() as IContent;
+            if (writableContent == null)
             {
                 throw new ContentIsNotWritableException(content);
             }
 
-            return requestContent;
+            return writableContent;
         }
     }
 }

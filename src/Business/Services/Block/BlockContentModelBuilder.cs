@@ -128,7 +128,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Block
                                  && propertyCollectionModelBuilderFactory
                                    .LocalizablePropertiesModelBuilder(contentInstance.ContentLink, false)
                                    .BuildNaturalPropertyModels(ContentModelType.Block, contentInstance).Any();
-            BlockModel result = new BlockModel
+            return new BlockModel
             {
                 Name = name,
                 Type = type,
@@ -146,8 +146,6 @@ namespace Lanvodex.Translation.Core.Business.Services.Block
                 IsLocalizable = isLocalizable,
                 LastModified = saved
             };
-
-            return result;
         }
 
         ContentModel IModelBuilder.Build(IContent contentData, IPropertyCollectionModelBuilder propertyCollectionModelBuilder)

@@ -103,8 +103,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Block
                 var assetFolder = contentAssetHelper.GetAssetFolder(contentReference);
                 // The folder is built with no properties; only its tree details are needed.
                 var propertyCollectionModelBuilder = this.propertyCollectionModelBuilderFactory.NoProperties();
-                var folderModel = folderContentModelBuilder.Build(assetFolder, propertyCollectionModelBuilder);
-                return folderModel;
+                return folderContentModelBuilder.Build(assetFolder, propertyCollectionModelBuilder);
             }
             catch (ContentNotFoundException ex)
             {

@@ -44,7 +44,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Page
 
 			// Works on a writable clone so model building cannot change the cached read-only
 			// instance.
-			var writableContent = content.CreateWritableClone() as PageData;
+			var writableContent = content.CreateWritableClone();
 			if (writableContent == null)
 			{
 				throw new ContentIsNotWritableException(content);

@@ -98,8 +98,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Page
 				var folder = contentAssetHelper.GetAssetFolder(contentReference);
 				var propertyModelBuilder = propertyCollectionModelBuilderFactory.NoProperties();
 
-				var result = folderContentModelBuilder.Build(folder, propertyModelBuilder);
-				return result;
+				return folderContentModelBuilder.Build(folder, propertyModelBuilder);
 			}
 			catch (ContentNotFoundException e)
 			{

@@ -112,8 +112,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Preview
 			IContent content;
 			do
 			{
-				var contentReference = currentReference;
-				var softLinks = contentSoftLinkRepository.Load(contentReference, true)
+				var softLinks = contentSoftLinkRepository.Load(currentReference, true)
 						.ToList();
 
 				// Image references win over page-link references when a content has both kinds of

@@ -183,8 +183,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization
                 return;
             }
 
-            var prop = new JProperty(name, data);
-            container.Add(prop);
+            container.Add(new JProperty(name, data));
         }
     }
 }

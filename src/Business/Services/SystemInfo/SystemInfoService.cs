@@ -164,7 +164,7 @@ namespace Lanvodex.Translation.Core.Business.Services.SystemInfo
         public FeatureSupport GetFeatures()
         {
             // NOTE: Below features are always available for our version.
-            var featureSupport = new FeatureSupport
+            return new FeatureSupport
             {
                 Commerce = catalogAssemblyProvider.GetAssemblyName()?.Version != null,
                 Sites = true,
@@ -172,8 +172,6 @@ namespace Lanvodex.Translation.Core.Business.Services.SystemInfo
                 CustomAssetType = true,
                 AssetFolder = true
             };
-
-            return featureSupport;
         }
 
         /// <summary>

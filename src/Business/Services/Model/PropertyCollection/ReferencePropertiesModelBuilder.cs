@@ -50,17 +50,15 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.PropertyCollection
         /// </summary>
         public IEnumerable<IPropertyModelBuilder> GetPropertyModelBuilders()
         {
-            var builders = new List<IPropertyModelBuilder>
+            return new List<IPropertyModelBuilder>
             {
                 new ContentAreaModelBuilder(contentLoader, contentModelTypeService, adapterFactory),
                 new ReferenceModelBuilder(contentLoader, contentModelTypeService, adapterFactory),
                 new ReferenceListModelBuilder(contentLoader, contentModelTypeService, adapterFactory),
                 !xhtmlEditorRender
-                    ? (IPropertyModelBuilder) new XhtmlStringModelBuilder()
-                    : (IPropertyModelBuilder) new XhtmlStringEditorRenderingModelBuilder()
+                    ? new XhtmlStringModelBuilder()
+                    : new XhtmlStringEditorRenderingModelBuilder()
             };
-
-            return builders;
         }
     }
 }

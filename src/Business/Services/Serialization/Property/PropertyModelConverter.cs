@@ -112,8 +112,7 @@ public class PropertyModelConverter : JsonConverter
             // JToken.FromObject throws on a null value, which reaches here when NullValueHandling is
             // Include, so a null is written as a JSON null.
             var jsonPropertyValue = property.Value == null ? JValue.CreateNull() : JToken.FromObject(property.Value, serializer);
-            var prop = new JProperty(jsonPropertyName, jsonPropertyValue);
-            jsonObject.Add(prop);
+            jsonObject.Add(new JProperty(jsonPropertyName, jsonPropertyValue));
         }
 
         jsonObject.WriteTo(writer);

@@ -35,13 +35,11 @@ public class JsonModelBuilder : IUpdateablePropertyModelBuilder
 
     public PropertyModel Build(PropertyData propertyData)
     {
-        var value = propertyData.Value;
-
         return new PropertyModel(GetPropertyType())
         {
             Name = propertyData.Name,
             Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
-            Value = value
+            Value = propertyData.Value
         };
     }
 

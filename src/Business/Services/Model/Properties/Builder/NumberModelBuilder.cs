@@ -26,13 +26,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
             // A property that is not a PropertyNumber leaves the value null instead of throwing.
             var numberProperty = propertyData as PropertyNumber;
 
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = numberProperty?.Number,
             };
-            return propertyModel;
         }
 
         public PropertyType GetPropertyType() => PropertyType.Number;

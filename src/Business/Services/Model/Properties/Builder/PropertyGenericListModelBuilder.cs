@@ -41,15 +41,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
 
         public PropertyModel Build(PropertyData propertyData)
         {
-            var propertyValue = propertyData.Value;
-
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
-                Value = propertyValue
+                Value = propertyData.Value
             };
-            return propertyModel;
         }
 
         public PropertyType GetPropertyType() => PropertyType.Json;

@@ -40,13 +40,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
 
         public PropertyModel Build(PropertyData propertyData)
         {
-            var property = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = Serialize(propertyData.Value as IEnumerable<ContentReference>)?.ToDictionary(x => x.Name)
             };
-            return property;
         }
 
         public PropertyType GetPropertyType() => PropertyType.ReferenceList;

@@ -23,13 +23,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
 
         public PropertyModel Build(PropertyData propertyData)
         {
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = propertyData.Value,
             };
-            return propertyModel;
         }
         
         public PropertyType GetPropertyType() => PropertyType.StringArray;

@@ -29,13 +29,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
             // The property's own ToString is used, not its Value, so URL properties export their
             // text form.
             var value = propertyData.ToString();
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = string.IsNullOrWhiteSpace(value) ? null : value,
             };
-            return propertyModel;
         }
 
         public PropertyType GetPropertyType() => PropertyType.String;

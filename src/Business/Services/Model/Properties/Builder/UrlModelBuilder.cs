@@ -40,25 +40,21 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
                 return null;
             }
 
-            string url = model.Value.ToString();
             // Imported text is passed through the segment generator, so a translated title becomes
             // a valid segment instead of being stored verbatim.
-            url = urlSegmentGenerator.Create(url);
-
-            return url;
+            return urlSegmentGenerator.Create(model.Value.ToString());
         }
 
         public PropertyModel Build(PropertyData propertyData)
         {
             // ToWebString gives the form used on the web for export.
             var value = propertyData.ToWebString();
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = string.IsNullOrWhiteSpace(value) ? null : value,
             };
-            return propertyModel;
         }
 
         public PropertyType GetPropertyType() => PropertyType.String;

@@ -32,13 +32,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
         {
             // Non-XhtmlString values and empty markup both export as null.
             var value = (propertyData.Value as XhtmlString)?.ToEditString();
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = string.IsNullOrWhiteSpace(value) ? null : value,
             };
-            return propertyModel;
         }
 
         public PropertyType GetPropertyType() => PropertyType.XhtmlString;

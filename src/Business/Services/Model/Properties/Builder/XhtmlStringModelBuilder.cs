@@ -26,13 +26,12 @@ namespace Lanvodex.Translation.Core.Business.Services.Model.Properties.Builder
         {
             // ToHtmlString is used here, where the editor-rendering builder uses ToEditString.
             var value = (propertyData.Value as XhtmlString)?.ToHtmlString();
-            var propertyModel = new PropertyModel(GetPropertyType())
+            return new PropertyModel(GetPropertyType())
             {
                 Name = propertyData.Name,
                 Type = Enum.GetName(typeof(PropertyDataType), propertyData.Type),
                 Value = string.IsNullOrWhiteSpace(value) ? null : value,
             };
-            return propertyModel;
         }
 
         public PropertyType GetPropertyType() => PropertyType.XhtmlString;
