@@ -16,7 +16,7 @@ public class LanvodexApiOptions : IApiAuthorizationOptions
     /// <summary>
     /// This specifies the base route for the JWT configuration. If not present default baseroute is used.
     /// </summary>
-    public PathString BaseRoute { get; set; } = new("/api/lanvodex.translation");
+    public PathString BaseRoute { get; set; } = new(LanvodexApiOptionsDefaults.BaseRoute);
 
     //
     // Summary:

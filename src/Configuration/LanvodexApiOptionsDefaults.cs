@@ -1,8 +1,5 @@
 namespace Lanvodex.Translation.Core.Configuration;
 
-/// <summary>
-/// BaseRoute repeats the default in LanvodexApiOptions; keep the two in step.
-/// </summary>
 public class LanvodexApiOptionsDefaults
 {
     public const string BaseRoute = "/api/lanvodex.translation";

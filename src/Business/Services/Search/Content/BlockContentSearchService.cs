@@ -24,6 +24,6 @@ public class BlockContentSearchService : BaseSearchContentService<TreeContentMod
 
     public override SearchProviderPair GetProvider()
     {
-        return SelectProvider("CMS/blocks");
+        return SelectProvider(Constants.BlockArea);
     }
 }

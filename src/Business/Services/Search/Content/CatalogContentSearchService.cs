@@ -24,6 +24,6 @@ public class CatalogContentSearchService : BaseSearchContentService<CatalogModel
 
     public override SearchProviderPair GetProvider()
     {
-        return SelectProvider("Commerce/Catalog");
+        return SelectProvider(Constants.CatalogArea);
     }
 }

@@ -25,6 +25,6 @@ public class CustomContentSearchService : BaseSearchContentService<TreeContentMo
 
     public override SearchProviderPair GetProvider()
     {
-        return SelectProvider("CMS/custom");
+        return SelectProvider(Constants.CustomArea);
     }
 }

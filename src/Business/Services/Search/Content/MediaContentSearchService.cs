@@ -24,6 +24,6 @@ public class MediaContentSearchService : BaseSearchContentService<TreeContentMod
 
     public override SearchProviderPair GetProvider()
     {
-        return SelectProvider("CMS/files");
+        return SelectProvider(Constants.MediaArea);
     }
 }

@@ -24,6 +24,6 @@ public class PageContentSearchService : BaseSearchContentService<PageModel>, IPa
 
     public override SearchProviderPair GetProvider()
     {
-        return SelectProvider("CMS/pages");
+        return SelectProvider(Constants.PageArea);
     }
 }

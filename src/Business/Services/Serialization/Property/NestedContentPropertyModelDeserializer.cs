@@ -18,7 +18,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization.Property
         public NestedContentPropertyModelDeserializer(Model.Properties.PropertyType propertyType)
         {
             this.propertyType = propertyType;
-            ValuePropertyName = "Value";
+            ValuePropertyName = GlobalJsonSettings.DefaultValuePropertyName;
         }
 
         public NestedContentPropertyModelDeserializer(Model.Properties.PropertyType propertyType,

@@ -16,7 +16,7 @@ namespace Lanvodex.Translation.Core.Business.Services.Serialization.Property
         public PropertyModelDeserializer(Model.Properties.PropertyType propertyType)
         {
             this.propertyType = propertyType;
-            ValuePropertyName = "Value";
+            ValuePropertyName = GlobalJsonSettings.DefaultValuePropertyName;
         }
 
         public PropertyModelDeserializer(Model.Properties.PropertyType propertyType, string valuePropertyName)
